@@ -1,0 +1,34 @@
+/*
+ * Labels for the code confirmation step of signing in, in Russian and English, under four keys
+ * that both fill methods share; form_title has the same text as in Auth but lives in a separate
+ * dictionary.
+ */
+using System.Collections.Generic;
+
+namespace ZenteVex.Localization.Translations
+{
+    public sealed class AuthTwoFactor
+    {
+        public AuthTwoFactor()
+        {
+        }
+
+        private void FillRussian()
+        {
+            _translation["form_title"] = "Авторизация";
+            _translation["form_button"] = "Подтвердить";
+            _translation["form_code"] = "Код:";
+            _translation["form_code_sended"] = "Код выслан на электронный адрес.";
+        }
+
+        private void FillEnglish()
+        {
+            _translation["form_title"] = "Authorization";
+            _translation["form_button"] = "Accept";
+            _translation["form_code"] = "Code:";
+            _translation["form_code_sended"] = "Code is sent to e-mail address.";
+        }
+
+        private Dictionary<string, string> _translation = new Dictionary<string, string>();
+    }
+}

@@ -1,0 +1,18 @@
+using ZenteVex.REST.Helpers;
+using ZenteVex.REST.Includes;
+
+namespace ZenteVex.REST
+{
+    public sealed class Curves : Main
+    {
+        public Curves()
+        {
+            MethodParent = "curves";
+        }
+
+        public ResponseObj CurvesList()
+        {
+            return MakeRequest<ResponseObj>("curves_list");
+        }
+    }
+}

@@ -1,0 +1,57 @@
+/*
+ * Holds one quote record for a bond, per issuer and date: ask, bid and last prices with their
+ * yields. GetFieldsForRequest names the keys, Parse turns each returned dictionary into an
+ * EmissionMPQuotes, and all properties are set once in the constructor.
+ */
+using System.Collections.Generic;
+using System.Linq;
+
+namespace ZenteVex.REST.Data
+{
+    public class EmissionMPQuotes : SheetData
+    {
+        /// <summary>
+        /// EmitentId is a plain int from GetValueAsInt; the prices and yields are double?, so a
+        /// side with no value stays null.
+        /// </summary>
+        public int EmitentId { get; private set; }
+        public string NameOfEmitent { get; private set; }
+        public string Date { get; private set; }
+        public double? Ask { get; private set; }
+        public double? Bid { get; private set; }
+        public double? Last { get; private set; }
+        public double? YieldAsk { get; private set; }
+        public double? YieldBid { get; private set; }
+        public double? YieldLast { get; private set; }
+
+        public EmissionMPQuotes(Dictionary<string, string> data)
+        {
+            EmitentId = GetValueAsInt(ref data, "emitent_id");
+            NameOfEmitent = GetValueAsString(ref data, "name_of_emitent");
+            Date = GetValueAsDateString(ref data, "date");
+            Ask = GetValueAsDoubleOrNull(ref data, "ask");
+            Bid = GetValueAsDoubleOrNull(ref data, "bid");
+            Last = GetValueAsDoubleOrNull(ref data, "last");
+            YieldAsk = GetValueAsDoubleOrNull(ref data, "yield_ask");
+            YieldBid = GetValueAsDoubleOrNull(ref data, "yield_bid");
+            YieldLast = GetValueAsDoubleOrNull(ref data, "yield_last");
+        }
+
+        public static string[] GetFieldsForRequest()
+        {
+            // Lists bid before ask, the reverse of the constructor; parsing is by key, so this
+            // order does not change which property gets which value.
+            return new string[] { "emitent_id", "name_of_emitent", "date", "bid", "ask", "last", "yield_bid", "yield_ask", "yield_last" };
+        }
+
+        /// <summary>
+        /// Null input gives null; otherwise there is one row per record, in order.
+        /// </summary>
+        public static List<EmissionMPQuotes> Parse(List<Dictionary<string, string>> data)
+        {
+            if (data == null)
+                return null;
+            return data.Select(c => new EmissionMPQuotes(c)).ToList();
+        }
+    }
+}

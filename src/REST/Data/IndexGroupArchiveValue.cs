@@ -1,0 +1,41 @@
+/*
+ * Holds one archived value of an index group, read from a string-dictionary row. It is keyed by
+ * value type but, unlike IndexArchiveValue, carries no type name.
+ */
+using System.Collections.Generic;
+using System.Linq;
+
+namespace ZenteVex.REST.Data
+{
+	public class IndexGroupArchiveValue : SheetData
+	{
+		public int? TypeId { get; private set; }
+		public double? Value { get; private set; }
+		public string Date { get; private set; }
+		public string Time { get; private set; }
+		
+		public IndexGroupArchiveValue(Dictionary<string, string> data)
+		{
+			TypeId = GetValueAsIntOrNull(ref data, "type_id");
+			Value = GetValueAsDoubleOrNull(ref data, "value");
+			// As in IndexArchiveValue, the time column is read through the same date-string reader
+			// as the date.
+			Date = GetValueAsDateString(ref data, "date");
+			Time = GetValueAsDateString(ref data, "time");
+		}
+
+		public static string[] GetFieldsForRequest()
+		{
+			return new[] { "type_id", "value", "date", "time" };
+		}
+
+		/// <summary>
+		/// A null list gives null; otherwise one record per row, keeping their order.
+		/// </summary>
+		public static List<IndexGroupArchiveValue> Parse(List<Dictionary<string, string>> data)
+		{
+			if (data == null) return null;
+			return data.Select(c => new IndexGroupArchiveValue(c)).ToList();
+		}
+	}
+}

@@ -1,0 +1,17 @@
+/*
+ * Reply envelope carrying the object response part; pass it as MakeRequest's type argument to get
+ * that part.
+ */
+using System;
+using System.Runtime.InteropServices;
+using ZenteVex.REST.Helpers.ResponseParts;
+
+namespace ZenteVex.REST.Helpers
+{
+    [Serializable]
+    [ComVisible(true)]
+    [ClassInterface(ClassInterfaceType.None)]
+    public class ResponseObj : ResponseBase<ResponseParts.ResponseObj>, IResponse
+    {
+    }
+}
