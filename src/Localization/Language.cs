@@ -42,7 +42,7 @@ namespace ZenteVex.Localization
         /// </summary>
         static Language()
         {
-            _listLanguages = ((ELanguage[])Enum.GetValues(typeof(ELanguage))).ToList();
+            _listLanguages = ((ELanguage[])Enum.GetValues(typeof(ELanguage))).Where(c => c != ELanguage.None).ToList();
 
             _dicLanguagesISO = new Dictionary<ELanguage, string>();
             _dicLanguagesNames = new Dictionary<ELanguage, string>();

@@ -7,7 +7,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
-using ZenteVex.Dialogs;
 using ZenteVex.Libs;
 
 namespace ZenteVex.REST.Data

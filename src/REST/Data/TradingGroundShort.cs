@@ -5,7 +5,6 @@
  */
 using System.Collections.Generic;
 using System.Linq;
-using NLog;
 
 namespace ZenteVex.REST.Data
 {

@@ -8,7 +8,6 @@
  */
 using System.Collections.Generic;
 using System.Linq;
-using NLog;
 
 namespace ZenteVex.REST.Data
 {

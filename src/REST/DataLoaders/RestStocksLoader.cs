@@ -37,7 +37,7 @@ namespace ZenteVex.REST.DataLoaders
             return null;
         }
 
-        internal static List<Dictionary> LoadSearchDictionaryData(string field, out Response response)
+        internal static List<Data.Dictionary> LoadSearchDictionaryData(string field, out Response response)
         {
             Logger.Debug("Получаем списки возможных значений для указанного поля: \"" + field + "\"", "", 0, 1);
 
@@ -50,7 +50,7 @@ namespace ZenteVex.REST.DataLoaders
                 if (items != null && items.Count > 0)
                 {
                     Logger.Debug("Получили списки возможных значений для указанного поля: \"" + field + "\"", "", 0, 1);
-                    return Dictionary.Parse(items);
+                    return Data.Dictionary.Parse(items);
                 }
                 Logger.Debug("Получили пустые списки возможных значений для указанного поля: \"" + field + "\"", "", 0, 1);
             }

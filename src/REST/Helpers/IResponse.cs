@@ -11,7 +11,7 @@ namespace ZenteVex.REST.Helpers
 
         Auth Auth { get; set; }
 
-        CmsFullGenTime CmsFullGenTime { get; set; }
+        ResponseParts.CmsFullGenTime CmsFullGenTime { get; set; }
 
         void SetResponseBody(string body);
     }

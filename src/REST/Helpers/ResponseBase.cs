@@ -70,7 +70,7 @@ namespace ZenteVex.REST.Helpers
         /// Время формирования данных в CMS Galnerel 
         /// </summary>
         [JsonProperty(PropertyName = "cms_full_gen_time")]
-        public CmsFullGenTime CmsFullGenTime { get; set; } = new CmsFullGenTime();
+        public ResponseParts.CmsFullGenTime CmsFullGenTime { get; set; } = new ResponseParts.CmsFullGenTime();
 
         /// <summary>
         /// Данные запроса (технические) 
