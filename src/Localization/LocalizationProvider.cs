@@ -17,6 +17,10 @@ namespace ZenteVex.Localization
 
         private const string TranslationNamespace = "Translations";
 
+        public const string CommonTitle = "title";
+
+        public static ELanguage CurLanguage => Language.CurrentLanguage;
+
         /// <summary>
         /// Keyed by simple type name, such as AddInUpdate, which is the string callers pass as
         /// translationClass.

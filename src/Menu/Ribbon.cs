@@ -510,7 +510,7 @@ namespace ZenteVex.Menu
                     // Subscribers run first, and only then is the logout request sent through
                     // Pinger.
                     OnLogoutEvent?.Invoke();
-                    new Pinger().Logout();
+                    new REST.Includes.Pinger().Logout();
                 }
             } else if (dicRibbonButtonsWithForm != null && dicRibbonButtonsWithForm.TryGetValue(control.Id, out var formName)) {
                 ShowForm(formName);

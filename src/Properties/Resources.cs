@@ -46,6 +46,11 @@ namespace ZenteVex.Properties
 
         private class PlaceholderResourceManager : ResourceManager
         {
+            public override object GetObject(string name)
+            {
+                return GetObject(name, null);
+            }
+
             public override object GetObject(string name, CultureInfo culture)
             {
                 if (_images.TryGetValue(name, out var size))

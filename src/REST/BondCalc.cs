@@ -7,10 +7,7 @@ namespace ZenteVex.REST
     [ClassInterface(ClassInterfaceType.None), ComVisible(true)]
     public sealed class BondCalc : Includes.Main
     {
-        public BondCalc()
-        {
-            MethodParent = "bondcalc";
-        }
+        protected override string MethodParent => "bondcalc";
 
         /// <summary>
         /// Расчет текущих параметров облигации по ISIN

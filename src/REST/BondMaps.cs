@@ -4,10 +4,7 @@ namespace ZenteVex.REST
 {
     public sealed class BondMaps : Includes.Main
     {
-        public BondMaps()
-        {
-            MethodParent = "bondmaps";
-        }
+        protected override string MethodParent => "bondmaps";
 
         public Helpers.Response BenchmarksSupportedList()
         {

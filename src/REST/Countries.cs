@@ -2,10 +2,7 @@ namespace ZenteVex.REST
 {
     public sealed class Countries : Includes.Main
     {
-        public Countries()
-        {
-            MethodParent = "countries";
-        }
+        protected override string MethodParent => "countries";
 
         public Helpers.Response SortByName()
         {

@@ -5,10 +5,7 @@ namespace ZenteVex.REST
 {
     public sealed class Curves : Main
     {
-        public Curves()
-        {
-            MethodParent = "curves";
-        }
+        protected override string MethodParent => "curves";
 
         public ResponseObj CurvesList()
         {

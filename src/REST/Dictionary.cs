@@ -7,10 +7,7 @@ namespace ZenteVex.REST
 {
     public class Dictionary: Includes.Main
     {
-        public Dictionary()
-        {
-            MethodParent = "dictionary";
-        }
+        protected override string MethodParent => "dictionary";
 
         public Response VersionInfo()
         {
@@ -26,8 +23,8 @@ namespace ZenteVex.REST
             catch (Exception error)
             {
                 Logger.Instance.Warning($"Ошибка при загрузке файла {ThisAddIn.VersionInfoUrl}: {error}", "REST");
-                result.error.Number = 1;
-                result.error.Text = error.Message;
+                result.Error.Number = 1;
+                result.Error.Text = error.Message;
                 return result;
             }
 
@@ -35,15 +32,15 @@ namespace ZenteVex.REST
             dynamic d = ConvertJsonToDynamic(version_info_json);
             if (d == null || d != null && d.version == null || d != null && d.url_eng == null || d != null && d.url_rus == null)
             {
-                result.error.Number = 1;
-                result.error.Text = $"Ошибка при загрузке файла {ThisAddIn.VersionInfoUrl}: Неверный формат файла";
-                Logger.Instance.Warning(result.error.Text, "REST");
+                result.Error.Number = 1;
+                result.Error.Text = $"Ошибка при загрузке файла {ThisAddIn.VersionInfoUrl}: Неверный формат файла";
+                Logger.Instance.Warning(result.Error.Text, "REST");
                 return result;
             }
             item["version"] = d["version"];
             item["url_eng"] = d["url_eng"];
             item["url_rus"] = d["url_rus"];
-            result.response.items.Add(item);
+            result.Response.Items.Add(item);
             return result;
         }
         public Response GetBranches()

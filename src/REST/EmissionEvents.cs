@@ -14,10 +14,7 @@ namespace ZenteVex.REST
             Kinds
         }
 
-        public EmissionEvents()
-        {
-            MethodParent = "emission_events";
-        }
+        protected override string MethodParent => "emission_events";
         public Helpers.Response EventsSearch(string jsonQuery)
         { 
             return MakeRequest("events_search", null, null, jsonQuery);

@@ -10,7 +10,6 @@
 
 using ZenteVex.Localization;
 using ZenteVex.REST.Data;
-using ZenteVex.UI.Data.FieldSettings;
 using Microsoft.Office.Interop.Excel;
 using System;
 using System.Collections.Generic;
@@ -56,7 +55,7 @@ namespace ZenteVex.Sheets
             //указываем, что бы для графика брались значения колонки B 
             _chartColumnDataY = "B";
             //имя рисуемой серии
-            _chartSeriesName = LocalizationProvider.Translate(Name, "maturity", ELanguage.EN);
+            _chartSeriesName = LocalizationProvider.Translate(Name, "maturity", ELanguage.English);
             //тип рисуемого графика - точечный
             _chartType = XlChartType.xlXYScatterSmoothNoMarkers;
             //Цвет графика
@@ -120,7 +119,7 @@ namespace ZenteVex.Sheets
             get
             {
                 //шапка для контактов
-                ExcelRange = ExcelSheet["C1", "D1"];
+                ExcelRange = ExcelSheet.Range["C1", "D1"];
                 //объединяем ячейки для оформления
                 ExcelRange.Merge();
                 return ExcelRange;
@@ -129,7 +128,7 @@ namespace ZenteVex.Sheets
         /// <summary>
         /// Блок для заголовка с почтой
         /// </summary>
-        protected override Range HeaderMailBlock => ExcelSheet["E1"];
+        protected override Range HeaderMailBlock => ExcelSheet.Range["E1"];
         #endregion
 
         #region Private methods
@@ -206,7 +205,7 @@ namespace ZenteVex.Sheets
             // The "benchmark" key yields a list of translated strings, and only its first element
             // is used, as the prefix of the header text.
             var listColumnKeysTranslated =
-                LocalizationProvider.Translate(Name, ELanguage.EN, "benchmark");
+                LocalizationProvider.Translate(Name, ELanguage.English, "benchmark");
             // Despite their names, firstRow and lastRow hold column names, which are joined with
             // startRow to form cell addresses.
             var firstRow = GetExcelColumnName(startColumn);
@@ -216,7 +215,7 @@ namespace ZenteVex.Sheets
             var lastRow = GetExcelColumnName(startColumn + 4);
             //определяем ячейку для заголовка
             ExcelRange =
-                ExcelSheet[string.Format("{0}{1}", firstRow, startRow), string.Format("{0}{1}", lastRow, startRow)];
+                ExcelSheet.Range[string.Format("{0}{1}", firstRow, startRow), string.Format("{0}{1}", lastRow, startRow)];
             //объединяем ячейки для шапки
             ExcelRange.Merge();
             //определяем стиль для заголовка

@@ -15,7 +15,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ZenteVex.UI.Data.FieldSettings;
 
 #endregion
 
@@ -67,7 +66,7 @@ namespace ZenteVex.Sheets
             //Колонка для комментариев
             _chartColumnComments = "A";
             //имя рисуемой серии
-            _chartSeriesName = LocalizationProvider.Translate(Name, "maturity", ELanguage.EN);
+            _chartSeriesName = LocalizationProvider.Translate(Name, "maturity", ELanguage.English);
 
             #endregion
             //запускаем поток асинхронного обновления данных на листе
@@ -177,7 +176,7 @@ namespace ZenteVex.Sheets
             // Only the first string of the translated "bondmap" list is used, as the prefix before
             // the map name.
             var listColumnKeysTranslated =
-                LocalizationProvider.Translate(Name, ELanguage.EN, "bondmap");
+                LocalizationProvider.Translate(Name, ELanguage.English, "bondmap");
             //определяем верхнюю левую ячейку диапазона
             var firstRow = GetExcelColumnName(startColumn);
             // firstRow and lastRow hold column names. Adding 3 makes the header span four columns,
@@ -185,7 +184,7 @@ namespace ZenteVex.Sheets
             var lastRow = GetExcelColumnName(startColumn + 3);
             //определяем ячейку для заголовка
             ExcelRange =
-                ExcelSheet[$"{firstRow}{startRow}", $"{lastRow}{startRow}"];
+                ExcelSheet.Range[$"{firstRow}{startRow}", $"{lastRow}{startRow}"];
             //объединяем ячейки для шапки
             ExcelRange.Merge();
             //определяем стиль для заголовка
@@ -366,9 +365,9 @@ namespace ZenteVex.Sheets
 
             // The names run against their content: chartRangeValues holds the X column (M,
             // duration), and chartRangeXValues holds the Y column (I, ytm_effective).
-            Range chartRangeValues = ExcelSheet[
+            Range chartRangeValues = ExcelSheet.Range[
                 $"{chartColumnDataX}{firstRowDataIndex}", $"{chartColumnDataX}{lastRowDataIndex}"];
-            Range chartRangeXValues = ExcelSheet[
+            Range chartRangeXValues = ExcelSheet.Range[
                 $"{chartColumnDataY}{firstRowDataIndex}", $"{chartColumnDataY}{lastRowDataIndex}"];
 
 
@@ -382,7 +381,7 @@ namespace ZenteVex.Sheets
             {
                 // Labels come from column A, the issue name, and are attached with the X range and
                 // the value 15. Only the main series gets labels.
-                Range chartRangeLabels = ExcelSheet[
+                Range chartRangeLabels = ExcelSheet.Range[
                     $"{_chartColumnComments}{firstRowDataIndex}",
                     $"{_chartColumnComments}{lastRowDataIndex}"];
                 ShowLabelsOnChart(
@@ -394,10 +393,10 @@ namespace ZenteVex.Sheets
             
             //значения для серии выпусков с офертой и колл-опционом
             Series series1 = _chart.SeriesCollection(Type.Missing).NewSeries();
-            series1.Values = ExcelSheet[$"J{firstRowDataIndex}", $"J{lastRowDataIndex}"];
-            series1.XValues = ExcelSheet[$"N{firstRowDataIndex}", $"N{lastRowDataIndex}"];
+            series1.Values = ExcelSheet.Range[$"J{firstRowDataIndex}", $"J{lastRowDataIndex}"];
+            series1.XValues = ExcelSheet.Range[$"N{firstRowDataIndex}", $"N{lastRowDataIndex}"];
             // Named from the "put_call" localization key, while the main series uses "maturity".
-            series1.Name = LocalizationProvider.Translate(Name, "put_call", ELanguage.EN);
+            series1.Name = LocalizationProvider.Translate(Name, "put_call", ELanguage.English);
             // Triangles here and squares in the main series let the two groups be told apart. Both
             // marker colours come from _chartColor.
             series1.MarkerStyle = XlMarkerStyle.xlMarkerStyleTriangle;

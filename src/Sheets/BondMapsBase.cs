@@ -10,7 +10,6 @@
  */
 using ZenteVex.Libs;
 using ZenteVex.Localization;
-using ZenteVex.Mapping;
 using ZenteVex.Sheets.Includes;
 using Microsoft.Office.Interop.Excel;
 using System;
@@ -50,6 +49,8 @@ namespace ZenteVex.Sheets
         /// Name given to the chart control in GetContentChart; set by ProcessBase.
         /// </summary>
         protected string _chartName;
+
+        protected Microsoft.Office.Tools.Excel.Chart _chart;
 
         protected string _chartSeriesName;
 
@@ -173,7 +174,7 @@ namespace ZenteVex.Sheets
             axisValue.AxisTitle.Font.Name = _chartFontName;
             axisValue.AxisTitle.Font.Size = 9;
             axisValue.AxisTitle.Font.Color = _chartFontColor;
-            axisValue.AxisTitle.Text = LocalizationProvider.Translate(Name, "y_axis_title", ELanguage.RUS);
+            axisValue.AxisTitle.Text = LocalizationProvider.Translate(Name, "y_axis_title", ELanguage.Russian);
             axisValue.HasMajorGridlines = true;
             axisValue.TickLabels.Font.Name = _chartFontName;
             axisValue.TickLabels.Font.Size = 10;
@@ -185,7 +186,7 @@ namespace ZenteVex.Sheets
             axisCategory.AxisTitle.Font.Name = _chartFontName;
             axisCategory.AxisTitle.Font.Size = 9;
             axisCategory.AxisTitle.Font.Color = _chartFontColor;
-            axisCategory.AxisTitle.Text = LocalizationProvider.Translate(Name, "x_axis_title", ELanguage.RUS);
+            axisCategory.AxisTitle.Text = LocalizationProvider.Translate(Name, "x_axis_title", ELanguage.Russian);
             axisCategory.HasMajorGridlines = true;
             axisCategory.TickLabels.Font.Name = _chartFontName;
             axisCategory.TickLabels.Font.Size = 10;

@@ -77,7 +77,7 @@ namespace ZenteVex.Sheets
             // The chart is only created when there is data, so ProcessChart later skips drawing
             // for an empty list.
             if (listEmissionSearchData != null && listEmissionSearchData.Count > 0)
-                _chart = GetContentChart(bondMapName);
+                _chart = GetContentChart(bondMapName, 5, 36);
 
             // The title goes to row 23 and data starts at row 26, which is also the first row the
             // cleanup step clears.
@@ -97,7 +97,7 @@ namespace ZenteVex.Sheets
         {
             // Titles are always taken in Russian, whatever the UI language, and titles[0] becomes
             // the prefix before the map name.
-            var titles = Localization.LocalizationProvider.Translate(Name, Localization.ELanguage.ru, "bondmap");
+            var titles = Localization.LocalizationProvider.Translate(Name, Localization.ELanguage.Russian, "bondmap");
 
             var startColumnLetter = GetExcelColumnName(startColumn);
             // Spans four columns, so with startColumn 1 the merged title cell is A23:D23.

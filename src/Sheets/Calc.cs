@@ -7,10 +7,8 @@
  * index; calculation rows whose value is null or empty are left out. All steps share the inherited
  * ExcelSheet and ExcelRange.
  */
-using ZenteVex.Database;
 using ZenteVex.Localization;
 using ZenteVex.REST.Data;
-using ZenteVex.Sheets.Excel;
 using ZenteVex.Sheets.Includes;
 using System;
 using System.Collections.Generic;
@@ -102,7 +100,7 @@ namespace ZenteVex.Sheets
                 string endColumnLetter = GetExcelColumnName(ExcelSheet.UsedRange.Columns.Count);
                 string cellRange = $"{endColumnLetter}{ExcelSheet.UsedRange.Rows.Count}";
 
-                CleanRange(from: "A3", to: cellRange);
+                CleanRange("A3", cellRange);
             }
             #endregion
 
@@ -177,12 +175,12 @@ namespace ZenteVex.Sheets
             // so each column is written after the same preparatory call rather than following on
             // from the previous column.
             PaginationInitStyleForRow();
-            UseFieldsForColumn(startColumn + 1, startRow + 5, leftColumnFields, fixedWidth: true);
+            UseFieldsForColumn(startColumn + 1, startRow + 5, leftColumnFields);
             #endregion
 
             #region Заполнение правой колонки
             PaginationInitStyleForRow();
-            UseFieldsForColumn(startColumn + 4, startRow + 5, rightColumnFields, fixedWidth: true);
+            UseFieldsForColumn(startColumn + 4, startRow + 5, rightColumnFields);
             #endregion
 
             // The value columns B and E are fitted to their content once both are written.
@@ -191,7 +189,7 @@ namespace ZenteVex.Sheets
         }
 
         /// <summary>
-        /// Writes the fixed captions of the issue block in the rus language: the "issue" caption at
+        /// Writes the fixed captions of the issue block in Russian: the "issue" caption at
         /// startRow, "issue_parameters" three rows below, and six field captions from startRow + 5.
         /// The translations array is read by index in the order the keys are passed: 0 and 1 are
         /// the two captions, 2 to 4 the left column, 5 to 7 the right column.
@@ -200,7 +198,7 @@ namespace ZenteVex.Sheets
         {
             string[] translations = LocalizationProvider.Translate(
                             Name
-                            , ELanguage.rus
+                            , ELanguage.Russian
                             , "issue"
                             , "issue_parameters"
                             , "nominal_price"
@@ -246,12 +244,12 @@ namespace ZenteVex.Sheets
             // The caption rows start at startRow + 5, the same row as the values in
             // ProcessEmissionData, so each caption lines up with its value; the right captions go
             // to startColumn + 3.
-            UseFieldsForColumn(startColumn, startRow + 5, leftColumnFields, fixedWidth: true);
+            UseFieldsForColumn(startColumn, startRow + 5, leftColumnFields);
             #endregion
 
             #region Заполнение правой колонки
             PaginationInitStyleForRow();
-            UseFieldsForColumn(startColumn + 3, startRow + 5, rightColumnFields, fixedWidth: true);
+            UseFieldsForColumn(startColumn + 3, startRow + 5, rightColumnFields);
             #endregion
 
             // Caption columns A and D are fitted after the captions are written; the value columns
@@ -414,7 +412,7 @@ namespace ZenteVex.Sheets
             // Receives the per-row format settings in the same order as the values, just before
             // those values are written.
             SetFieldSettings(arrProcessedDictionaryValuesLeft.Select(c => c.Item2).ToList());
-            UseFieldsForColumn(startColumn + 1, startRow + 1, arrProcessedDictionaryValuesLeft, fixedWidth: true);
+            UseFieldsForColumn(startColumn + 1, startRow + 1, arrProcessedDictionaryValuesLeft);
             #endregion
 
             #region Заполнение правой колонки
@@ -422,7 +420,7 @@ namespace ZenteVex.Sheets
             SetFieldSettings(arrProcessedDictionaryValuesRight.Select(c => c.Item2).ToList());
             // Values start at startRow + 1, the row after the results header, in step with the
             // captions.
-            UseFieldsForColumn(startColumn + 4, startRow + 1, arrProcessedDictionaryValuesRight, fixedWidth: true);
+            UseFieldsForColumn(startColumn + 4, startRow + 1, arrProcessedDictionaryValuesRight);
             #endregion
 
             ExcelSheet.Columns[(startColumn + 1)].AutoFit();
@@ -439,13 +437,13 @@ namespace ZenteVex.Sheets
         {
             string[] transl_left = LocalizationProvider.Translate(
                             Name
-                            , ELanguage.rus
+                            , ELanguage.Russian
                             , arrFieldsLeft
                             );
 
             string[] transl_right = LocalizationProvider.Translate(
                             Name
-                            , ELanguage.rus
+                            , ELanguage.Russian
                             , arrFieldsRight
                             );
 
@@ -464,7 +462,7 @@ namespace ZenteVex.Sheets
             ExcelRange.Value2 = LocalizationProvider.Translate(
                 Name,
                 "calculation_results",
-                ELanguage.rus
+                ELanguage.Russian
                 );
             #endregion
 
@@ -477,14 +475,14 @@ namespace ZenteVex.Sheets
 
             #region Заполнение левой колонки
             PaginationInitStyleForRow();
-            UseFieldsForColumn(startColumn, startRow + 1, leftColumnFields, fixedWidth: true);
+            UseFieldsForColumn(startColumn, startRow + 1, leftColumnFields);
             #endregion
 
             #region Заполнение правой колонки
             PaginationInitStyleForRow();
             // Right captions go to startColumn + 3 (column D), beside their values in startColumn
             // + 4 (column E).
-            UseFieldsForColumn(startColumn + 3, startRow + 1, rightColumnFields, fixedWidth: true);
+            UseFieldsForColumn(startColumn + 3, startRow + 1, rightColumnFields);
             #endregion
           
             ExcelSheet.Columns[(startColumn)].AutoFit();

@@ -11,7 +11,6 @@
 using ZenteVex.Localization;
 using ZenteVex.REST.Data;
 using ZenteVex.Sheets.Includes;
-using ZenteVex.Styles;
 using Microsoft.Office.Interop.Excel;
 using System;
 using System.Collections.Generic;
@@ -213,7 +212,7 @@ namespace ZenteVex.Sheets
         {
             // The returned texts are read by position, so temp[0] to temp[6] follow the order of
             // these keys. Reordering the keys changes which label lands in which header.
-            var temp = LocalizationProvider.Translate(Name, ELanguage.Ru, "issuer", "countries", "kinds", "kinds_all_checked", "events", "period", "bond_calendar");
+            var temp = LocalizationProvider.Translate(Name, ELanguage.Russian, "issuer", "countries", "kinds", "kinds_all_checked", "events", "period", "bond_calendar");
             var headerStyle = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleHeader);
             string column = GetExcelColumnName(startColumn);
             // ExcelRange is a base-class member reused here as a cursor. Each header cell is

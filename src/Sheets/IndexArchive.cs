@@ -52,11 +52,11 @@ namespace ZenteVex.Sheets
             base.SetContentHeader();
 
             ExcelRange = ExcelSheet.Range["A3"] as Excel.Range;
-            ExcelRange.Value2 = LocalizationProvider.Translate(Name, "index", ELanguage.ru);
+            ExcelRange.Value2 = LocalizationProvider.Translate(Name, "index", ELanguage.Russian);
             ExcelRange.Style = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleHeader);
 
             ExcelRange = ExcelSheet.Range["A4"] as Excel.Range;
-            ExcelRange.Value2 = LocalizationProvider.Translate(Name, "period", ELanguage.ru);
+            ExcelRange.Value2 = LocalizationProvider.Translate(Name, "period", ELanguage.Russian);
             ExcelRange.Style = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleHeader);
         }
 
@@ -91,7 +91,7 @@ namespace ZenteVex.Sheets
             var indexesTitle = string.Join(", ", listIndexesGroupData.Select(c => c.Name));
             // The result is read by position in the order of the keys passed: 0 is the singular
             // label, 1 the plural label and 2 the period label.
-            var trans = LocalizationProvider.Translate(Name, ELanguage.ru, new[] { "index", "indices", "period" });
+            var trans = LocalizationProvider.Translate(Name, ELanguage.Russian, new[] { "index", "indices", "period" });
 
             ExcelRange = ExcelSheet.Range["A3"] as Excel.Range;
             ExcelRange.Value2 = string.Concat(oneIndex ? trans[0] : trans[1], " ", indexesTitle);
@@ -127,7 +127,7 @@ namespace ZenteVex.Sheets
         private void ProcessUpdateTitles(List<IndexBaseData> listIndexesGroupData, int startColumn, int startRow)
         {
             List<string> listOfTitles = listIndexesGroupData.Select(c => c.Name).ToList();
-            listOfTitles.Insert(0, LocalizationProvider.Translate(Name, "date", ELanguage.ru));
+            listOfTitles.Insert(0, LocalizationProvider.Translate(Name, "date", ELanguage.Russian));
 
             var dictColumnSize = listOfTitles.ToDictionary(c => listOfTitles.IndexOf(c) + 1, _ => 15f);
 

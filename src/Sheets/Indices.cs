@@ -49,7 +49,7 @@ namespace ZenteVex.Sheets
             base.SetContentHeader();
 
             ExcelRange = ExcelSheet.Range["A3"] as Excel.Range;
-            ExcelRange.Value2 = LocalizationProvider.Translate(Name, "title", ELanguage.ru);
+            ExcelRange.Value2 = LocalizationProvider.Translate(Name, "title", ELanguage.Russian);
             ExcelRange.Style = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleHeader);
         }
 
@@ -119,7 +119,7 @@ namespace ZenteVex.Sheets
             if (listEnteredDates.Count > 0)
             {
                 ExcelRange = ExcelSheet.Range[$"A{rowTitlesDate}"] as Excel.Range;
-                ExcelRange.Value2 = LocalizationProvider.Translate(Name, "index", ELanguage.ru);
+                ExcelRange.Value2 = LocalizationProvider.Translate(Name, "index", ELanguage.Russian);
                 ExcelRange.Style = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleThree);
                 ExcelRange.WrapText = true;
 

@@ -208,7 +208,7 @@ namespace ZenteVex.Sheets {
 
             // The returned labels are used in the order the keys are passed: index 0 is the
             // all-grounds label, 1 the issue, 2 the period and 3 the trading ground.
-            string[] headers = LocalizationProvider.Translate(Name, ELanguage.RU, "trading_ground_label_all",
+            string[] headers = LocalizationProvider.Translate(Name, ELanguage.Russian, "trading_ground_label_all",
                 "issue", "period", "trading_ground_label");
 
             // A null or empty ground name is replaced by the all-grounds label, so the third

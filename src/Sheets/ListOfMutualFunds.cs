@@ -66,7 +66,7 @@ namespace ZenteVex.Sheets
 
             // The translated sheet title goes into A3, inside the reserved rows above the table's
             // title row 6.
-            ExcelRange = ExcelSheet["A3"];
+            ExcelRange = ExcelSheet.Range["A3"];
             ExcelRange.Value2 = LocalizationProvider.Translate(Name,LocalizationProvider.CommonTitle);
 
             ExcelRange.Style = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleHeader);
@@ -98,13 +98,13 @@ namespace ZenteVex.Sheets
         /// <summary>
         /// Заголовок контактной информации
         /// </summary>
-        protected override Range HeaderContactBlock => ExcelSheet["A1"];
+        protected override Range HeaderContactBlock => ExcelSheet.Range["A1"];
 
 
         /// <summary>
         /// Заголовок почтового ящика
         /// </summary>
-        protected override Range HeaderMailBlock => ExcelSheet["B1"];
+        protected override Range HeaderMailBlock => ExcelSheet.Range["B1"];
 
         #endregion
 

@@ -66,7 +66,7 @@ namespace ZenteVex.Sheets
 
             // The translated sheet title goes into row 3 of column A, inside the reserved rows
             // above the title row 6.
-            ExcelRange = ExcelSheet["A3"];
+            ExcelRange = ExcelSheet.Range["A3"];
             ExcelRange.Value2 = LocalizationProvider.Translate(Name,LocalizationProvider.CommonTitle);
 
             ExcelRange.Style = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleHeader);
@@ -98,13 +98,13 @@ namespace ZenteVex.Sheets
         /// <summary>
         /// Заголовок контактной информации
         /// </summary>
-        protected override Range HeaderContactBlock => ExcelSheet["A1"];
+        protected override Range HeaderContactBlock => ExcelSheet.Range["A1"];
 
 
         /// <summary>
         /// Заголовок почтового ящика
         /// </summary>
-        protected override Range HeaderMailBlock => ExcelSheet["B1"];
+        protected override Range HeaderMailBlock => ExcelSheet.Range["B1"];
 
         #endregion
 
@@ -158,14 +158,14 @@ namespace ZenteVex.Sheets
                 // list. For example, an agency with three scales starting at row 7 covers A7:A9
                 // and B7:B9, and the next agency starts at row 10.
                 int rowHeight = ratingAgency.ListOfScales == null ? 1 : ratingAgency.ListOfScales.Count;
-                ExcelRange = ExcelSheet[$"A{row}", $"A{row + rowHeight - 1}"];
+                ExcelRange = ExcelSheet.Range[$"A{row}", $"A{row + rowHeight - 1}"];
                 if (ExcelRange.Cells.Count > 1) ExcelRange.Merge();
                 ExcelRange.Style = s;
                 ExcelRange.HorizontalAlignment = XlHAlign.xlHAlignCenter;
                 ExcelRange.VerticalAlignment = XlVAlign.xlVAlignCenter;
                 ExcelRange.Value2 = ratingAgency.Name;
 
-                ExcelRange = ExcelSheet[$"B{row}", $"B{row + rowHeight - 1}"];
+                ExcelRange = ExcelSheet.Range[$"B{row}", $"B{row + rowHeight - 1}"];
                 if (ExcelRange.Cells.Count > 1) ExcelRange.Merge();
                 ExcelRange.Style = s;
                 ExcelRange.HorizontalAlignment = XlHAlign.xlHAlignCenter;

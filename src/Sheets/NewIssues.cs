@@ -142,7 +142,7 @@ namespace ZenteVex.Sheets
 
             #region Countries
 
-            ExcelRange = ExcelSheet[$"{column}{startRow}"];
+            ExcelRange = ExcelSheet.Range[$"{column}{startRow}"];
             // A null countriesName interpolates as empty text, which leaves only the label.
             ExcelRange.Value2 = $"{translate[0]} {countriesName}";
             ExcelRange.Style = style;
@@ -151,7 +151,7 @@ namespace ZenteVex.Sheets
 
             #region Kinds
 
-            ExcelRange = ExcelSheet[$"{column}{startRow + 1}"];
+            ExcelRange = ExcelSheet.Range[$"{column}{startRow + 1}"];
             // A null or empty kinds string is replaced by the kinds_all_checked translation, so
             // the line never ends with a bare label.
             ExcelRange.Value2 = $"{translate[1]} {(string.IsNullOrEmpty(kindsName) ? translate[2] : kindsName)}";

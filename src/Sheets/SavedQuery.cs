@@ -150,7 +150,7 @@ namespace ZenteVex.Sheets
             var queryKeys = new[] { "saved_search_query", "kinds", "kinds_all_checked" };
 
             // Passes an array of keys and gets back values indexed in the same order as the keys.
-            var localizedValues = LocalizationProvider.Translate(Name, languageCode, queryKeys);
+            var localizedValues = LocalizationProvider.Translate(Name, ELanguage.None, queryKeys);
 
             var headerStyle = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleHeader);
 
@@ -208,7 +208,7 @@ namespace ZenteVex.Sheets
 
             // One translated string is fetched once and reused for every issue that has a floating
             // rate.
-            var defaultFloatingRates = LocalizationProvider.Translate(Name, "floating_rate_yes", languageCode);
+            var defaultFloatingRates = LocalizationProvider.Translate(Name, "floating_rate_yes", ELanguage.None);
 
             var listDataWithSettings = new List<Tuple<string, SheetColumnSettings>[]>();
             foreach (var emission in listEmissionSearchData)

@@ -145,7 +145,7 @@ namespace ZenteVex.Sheets
                         }
                         else
                         {
-                            range.NumberFormat = range.NumberFormat = CellFormatHelper.ToPercent(decimalLength: totalLen);
+                            range.NumberFormat = range.NumberFormat = CellFormatHelper.ToPercent(digitsCount: totalLen);
                         }
                         break;
                     #endregion

@@ -337,7 +337,7 @@ namespace ZenteVex.Sheets
         private void FillTranslationsForStockInformationBlock(string stockName, int startColumn, int startRow)
         {
             // названия полей "Краткая информация"
-            var contentTitleFields1 = LocalizationProvider.Translate(GetType().Name, ELanguage.Russia, new[]
+            var contentTitleFields1 = LocalizationProvider.Translate(GetType().Name, ELanguage.Russian, new[]
             {
                 "stock",
                 "stock_information",
@@ -436,7 +436,7 @@ namespace ZenteVex.Sheets
             currentRow++;
 
             // названия полей "Краткая информация"
-            var contentTitleFields1 = LocalizationProvider.Translate(GetType().Name, ELanguage.Russia, new[]
+            var contentTitleFields1 = LocalizationProvider.Translate(GetType().Name, ELanguage.Russian, new[]
             {
                 "trading_floor",
                 "currency",
@@ -472,12 +472,12 @@ namespace ZenteVex.Sheets
             ExcelRange.Style = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleHeader);
             // Translation here is scoped by Name, while the stock and trading blocks use
             // GetType().Name.
-            ExcelRange.Value2 = LocalizationProvider.Translate(Name, "dividends", ELanguage.Russia);
+            ExcelRange.Value2 = LocalizationProvider.Translate(Name, "dividends", ELanguage.Russian);
             // The six keys below match the six fields of each dividend row, in the same order.
             currentRow++;
 
             // названия полей "Краткая информация"
-            var contentTitleFields1 = LocalizationProvider.Translate(Name, ELanguage.Russia, new[]
+            var contentTitleFields1 = LocalizationProvider.Translate(Name, ELanguage.Russian, new[]
             {
                 "year",
                 "payment",

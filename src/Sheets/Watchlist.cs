@@ -145,7 +145,7 @@ namespace ZenteVex.Sheets
 		/// <summary>
 		/// Extends the base header by writing one caption into A3: the translated watchlist_on_date
 		/// label, a space, and today's date in the current language's date pattern, styled as a
-		/// header. The label is always looked up with ELanguage.Ru, while the date pattern follows
+		/// header. The label is always looked up with ELanguage.Russian, while the date pattern follows
 		/// Language.CurrentLanguage. It runs after base.SetContentHeader, so anything the base put
 		/// into A3 is overwritten.
 		/// </summary>
@@ -154,8 +154,8 @@ namespace ZenteVex.Sheets
 			base.SetContentHeader();
 			var date = DateTime.Today.ToString(Language.CurrentLanguage.ToDateFormat());
 			ExcelRange = ExcelSheet.Range["A3"];
-			ExcelRange.Value2 = LocalizationProvider.Translate(Name, "watchlist_on_date", ELanguage.Ru) + " " + date;
-			ExcelRange.Style = CellStyleHelper.GetStyle(GalnerelCellStyleModel.EGalnerelCellStyle.GalnerelStyleHeader);
+			ExcelRange.Value2 = LocalizationProvider.Translate(Name, "watchlist_on_date", ELanguage.Russian) + " " + date;
+			ExcelRange.Style = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleHeader);
 		}
 
 		/// <summary>
@@ -186,7 +186,7 @@ namespace ZenteVex.Sheets
 			{
 				return LocalizationProvider.Translate(
 					Name,
-					ELanguage.Ru,
+					ELanguage.Russian,
 					"security",
 					"date",
 					"country",
@@ -226,7 +226,7 @@ namespace ZenteVex.Sheets
 			// only market-participant rows fill.
 			return LocalizationProvider.Translate(
 				Name,
-				ELanguage.Ru,
+				ELanguage.Russian,
 				"security",
 				"date",
 				"country",
@@ -273,7 +273,7 @@ namespace ZenteVex.Sheets
 		{
 			return LocalizationProvider.Translate(
 				Name,
-				ELanguage.Ru,
+				ELanguage.Russian,
 				"stocks_stock_name",
 				"stocks_quantity",
 				"stocks_estimated_value",
@@ -328,7 +328,7 @@ namespace ZenteVex.Sheets
 		{
 			return LocalizationProvider.Translate(
 				Name,
-				ELanguage.Ru,
+				ELanguage.Russian,
 				"indices_name",
 				"indices_actual_value",
 				"indices_actual_date",
@@ -371,7 +371,7 @@ namespace ZenteVex.Sheets
 
 			// Read by position further down: 0 titles the bonds block, 1 the stocks block and 2
 			// the indices block.
-			var blockNames = LocalizationProvider.Translate(Name, ELanguage.Ru, "watchlist_bonds", "watchlist_stocks", "watchlist_indices");
+			var blockNames = LocalizationProvider.Translate(Name, ELanguage.Russian, "watchlist_bonds", "watchlist_stocks", "watchlist_indices");
 
 			// The layout is chosen by the MP list alone. A non-empty MP list with no bonds still
 			// writes nothing, because the bonds branch below requires bonds.
@@ -603,7 +603,7 @@ namespace ZenteVex.Sheets
 
 			// Translated once and reused: providerTf labels every exchange row and providerMp
 			// every participant row in the quotation_provider_type column.
-			var rateTypes = LocalizationProvider.Translate(Name, ELanguage.Ru, "quotation_provider_trading_floor",
+			var rateTypes = LocalizationProvider.Translate(Name, ELanguage.Russian, "quotation_provider_trading_floor",
 				"quotation_provider_market_participant");
 			var providerTf = rateTypes[0];
 			var providerMp = rateTypes[1];
@@ -961,15 +961,15 @@ namespace ZenteVex.Sheets
 				// A user group named exactly like this translated label would make Add throw an
 				// ArgumentException for the duplicate key; the same holds for the two labels
 				// below.
-				groupedValues.Add(LocalizationProvider.Translate(Name, "group_outside", ELanguage.Ru), emptyGroupValue);
+				groupedValues.Add(LocalizationProvider.Translate(Name, "group_outside", ELanguage.Russian), emptyGroupValue);
 			}
 			if (earlyRedeemedValues != null && earlyRedeemedValues.Count > 0)
 			{
-				groupedValues.Add(LocalizationProvider.Translate(Name, "group_early_redeemed", ELanguage.Ru), earlyRedeemedValues);
+				groupedValues.Add(LocalizationProvider.Translate(Name, "group_early_redeemed", ELanguage.Russian), earlyRedeemedValues);
 			}
 			if (redeemedValues != null && redeemedValues.Count > 0)
 			{
-				groupedValues.Add(LocalizationProvider.Translate(Name, "group_redeemed", ELanguage.Ru), redeemedValues);
+				groupedValues.Add(LocalizationProvider.Translate(Name, "group_redeemed", ELanguage.Russian), redeemedValues);
 			}
 			return groupedValues;
 		}
@@ -1004,15 +1004,15 @@ namespace ZenteVex.Sheets
 			// item, and the order is 192, then 112, then 128.
 			if (outstandingValue != null && outstandingValue.Count > 0)
 			{
-				groupedValues.Add(LocalizationProvider.Translate(Name, "group_outstanding", ELanguage.Ru), outstandingValue);
+				groupedValues.Add(LocalizationProvider.Translate(Name, "group_outstanding", ELanguage.Russian), outstandingValue);
 			}
 			if (earlyRedeemedValues != null && earlyRedeemedValues.Count > 0)
 			{
-				groupedValues.Add(LocalizationProvider.Translate(Name, "group_early_redeemed", ELanguage.Ru), earlyRedeemedValues);
+				groupedValues.Add(LocalizationProvider.Translate(Name, "group_early_redeemed", ELanguage.Russian), earlyRedeemedValues);
 			}
 			if (redeemedValues != null && redeemedValues.Count > 0)
 			{
-				groupedValues.Add(LocalizationProvider.Translate(Name, "group_redeemed", ELanguage.Ru), redeemedValues);
+				groupedValues.Add(LocalizationProvider.Translate(Name, "group_redeemed", ELanguage.Russian), redeemedValues);
 			}
 			return groupedValues;
 		}
@@ -1039,7 +1039,7 @@ namespace ZenteVex.Sheets
 			}
 			if (emptyGroupValue != null && emptyGroupValue.Count > 0)
 			{
-				groupedValues.Add(LocalizationProvider.Translate(Name, "group_outside", ELanguage.Ru), emptyGroupValue);
+				groupedValues.Add(LocalizationProvider.Translate(Name, "group_outside", ELanguage.Russian), emptyGroupValue);
 			}
 			return groupedValues;
 		}
@@ -1065,7 +1065,7 @@ namespace ZenteVex.Sheets
 			}
 			if (emptyGroupValue != null && emptyGroupValue.Count > 0)
 			{
-				groupedValues.Add(LocalizationProvider.Translate(Name, "group_outside", ELanguage.Ru), emptyGroupValue);
+				groupedValues.Add(LocalizationProvider.Translate(Name, "group_outside", ELanguage.Russian), emptyGroupValue);
 			}
 			return groupedValues;
 		}

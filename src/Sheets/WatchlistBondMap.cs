@@ -131,7 +131,7 @@ namespace ZenteVex.Sheets
         {
             // Translate returns an indexed collection here; only its first entry is used, as the
             // title text placed before the bond map name.
-            var titlesHeader = LocalizationProvider.Translate(Name, ELanguage.Ru, "bondmap");
+            var titlesHeader = LocalizationProvider.Translate(Name, ELanguage.Russian, "bondmap");
             ExcelStyle headerStyle = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleHeader);
 
             var s = GetExcelColumnName(startColumn);
@@ -459,7 +459,7 @@ namespace ZenteVex.Sheets
                 VstoSheet.Controls.Remove(@"label_maturity");
             var chartLabelClear = new Label
             {
-                Text = LocalizationProvider.Translate(Name, "yield_to_maturity", ELanguage.Ru),
+                Text = LocalizationProvider.Translate(Name, "yield_to_maturity", ELanguage.Russian),
                 ForeColor = Color.Black,
                 Font = new Font("Arial", 10, FontStyle.Regular)
             };
@@ -483,7 +483,7 @@ namespace ZenteVex.Sheets
                 VstoSheet.Controls.Remove(@"label_put_cal");
             var chartLabelOffer = new Label
             {
-                Text = LocalizationProvider.Translate(Name, "yield_to_put_call", ELanguage.Ru),
+                Text = LocalizationProvider.Translate(Name, "yield_to_put_call", ELanguage.Russian),
                 ForeColor = Color.Black,
                 Font = new Font("Arial", 10, FontStyle.Regular)
             };

@@ -116,7 +116,7 @@ namespace ZenteVex.Sheets
         {
             // Translate returns the texts in the order of the keys passed in, so index 0 is the
             // sheet caption, 1 is the period label and 2 is the table caption.
-            var arrCaption = LocalizationProvider.Translate(Name, ELanguage.Ru, "watchlist_event_calendar", "period", "bond_calendar");
+            var arrCaption = LocalizationProvider.Translate(Name, ELanguage.Russian, "watchlist_event_calendar", "period", "bond_calendar");
             Microsoft.Office.Interop.Excel.Style style = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleHeader);
             string startColumnName = GetExcelColumnName(startColumn);
 
@@ -260,7 +260,7 @@ namespace ZenteVex.Sheets
             SetFieldSettings(listColumnSettings);
             // The whole list of rows is handed over in one call, together with the starting cell
             // A8.
-            UseFieldsForRows(startColumn, startRow, listAllColumnsValues, useFirstSettingsAlways: false);
+            UseFieldsForRows(startColumn, startRow, listAllColumnsValues, useSettingForCell: false);
             
             Logger.Instance.Debug($"Поток закончил обновление данных по календарю событий watchlist'а");
         }

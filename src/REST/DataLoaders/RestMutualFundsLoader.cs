@@ -5,7 +5,6 @@
  */
 using ZenteVex.REST.Data;
 using ZenteVex.REST.Helpers;
-using ZenteVex.REST.Wrappers;
 using System.Collections.Generic;
 
 namespace ZenteVex.REST.DataLoaders

@@ -7,7 +7,7 @@ using ZenteVex.REST.Data;
 
 namespace ZenteVex.REST.DataLoaders
 {
-    internal class RestSubregionsLoader : BaseLoader<Resources.Subregions>
+    internal class RestSubregionsLoader : BaseLoader<Subregions>
     {
         internal static List<Subregion> LoadSubregionsData(out Helpers.Response response)
         {

@@ -9,7 +9,7 @@ using ZenteVex.REST.Data;
 
 namespace ZenteVex.REST.DataLoaders
 {
-    internal class RestTradingGroundsLoader : BaseLoader<Resources.TradingGrounds>
+    internal class RestTradingGroundsLoader : BaseLoader<TradingGrounds>
     {
         internal static List<TradingGround> LoadGlobalOnlyData(out Helpers.Response response)
         {

@@ -9,7 +9,7 @@ using ZenteVex.REST.Data;
 
 namespace ZenteVex.REST.DataLoaders
 {
-    internal class RestTsQuotationsLoader : BaseLoader<Resources.TsQuotations>
+    internal class RestTsQuotationsLoader : BaseLoader<TsQuotations>
     {
         /// <summary>
         /// dateMysql goes into the request unchanged, so the caller must format it as the server

@@ -10,7 +10,7 @@ using ZenteVex.REST.Data;
 
 namespace ZenteVex.REST.DataLoaders
 {
-    internal class RestWatchlistLoader : BaseLoader<Resources.Watchlist>
+    internal class RestWatchlistLoader : BaseLoader<Watchlist>
     {
         internal static List<WatchlistIndexItem> LoadWatchlistIndexesItemData(out Helpers.Response response)
         {

@@ -191,6 +191,25 @@ namespace ZenteVex.REST.Includes
         }
 
         /// <summary>
+        /// Десерилизация динамического JSON объекта
+        /// </summary>
+        /// <param name="json"></param>
+        /// <returns></returns>
+        protected object ConvertJsonToDynamic(string json)
+        {
+            object returnObject = null;
+            try
+            {
+                returnObject = JsonConvert.DeserializeObject<dynamic>(json);
+            }
+            catch (Exception)
+            {
+                Logger.Instance.Warning("Произошла ошибка при десерилизации JSON:" + json);
+            }
+            return returnObject;
+        }
+
+        /// <summary>
         /// Запрашивает данные к REST с формированием URL из параметров
         /// </summary>
         protected virtual Response MakeRequest(string methodName,

@@ -361,7 +361,7 @@ namespace ZenteVex.Sheets.Includes
             {
                 // Keys are translated in one call and the result array is written in the same
                 // order, so key position decides the column.
-                var translatedTitleFields = LocalizationProvider.Translate(Name, ELanguage.Auto, ArraySheetTitlesKeys);
+                var translatedTitleFields = LocalizationProvider.Translate(Name, ELanguage.None, ArraySheetTitlesKeys);
                 SetContentTitleFields(translatedTitleFields, this.SheetTitleRowIndex);
             }
 
@@ -380,7 +380,7 @@ namespace ZenteVex.Sheets.Includes
             // The shared ExcelRange field is pointed at each header cell in turn; the caption
             // style is applied after the value and then alignment and wrap are set on top of it.
             ExcelRange = HeaderContactBlock;
-            ExcelRange.Value2 = LocalizationProvider.Translate(Name, "support", ELanguage.Auto);
+            ExcelRange.Value2 = LocalizationProvider.Translate(Name, "support", ELanguage.None);
             ExcelRange.Style = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleOne);;
             ExcelRange.HorizontalAlignment = XlHAlign.xlHAlignRight;
             ExcelRange.WrapText = true;
@@ -428,7 +428,7 @@ namespace ZenteVex.Sheets.Includes
             if (arrComments == null || arrComments.Length == 0) return;
 
             // Переводим каждый ключ
-            var dicTranslatedComments = LocalizationProvider.TranslateDic(this.Name, ELanguage.Auto, arrComments.Select(c => c.Key).ToArray());
+            var dicTranslatedComments = LocalizationProvider.TranslateDic(this.Name, ELanguage.None, arrComments.Select(c => c.Key).ToArray());
 
             foreach (var comment in arrComments)
             {
