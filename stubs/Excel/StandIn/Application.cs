@@ -134,7 +134,7 @@ namespace Office.StandIn
         /// A new workbook, made active. No template: "BookN" with one sheet "Sheet1". A template path: the
         /// workbook is named after the file ("Covid_x.xlsx" → "Covid_x1"); if the file holds CSV text its
         /// cells are filled into one sheet named after the file, otherwise the workbook has one empty sheet.
-        /// The file need not exist.
+        /// A missing file fails, as in Excel.
         /// </summary>
         public Excel.Workbook Add(object Template = null)
         {
@@ -143,6 +143,7 @@ namespace Office.StandIn
             {
                 if (Template is string path && path.Length > 0)
                 {
+                    if (!File.Exists(path)) throw ExcelErrors.Com($"Sorry, we couldn't find {path}.");
                     string baseName = Path.GetFileNameWithoutExtension(path);
                     if (string.IsNullOrEmpty(baseName)) baseName = "Book";
                     List<List<object>> rows = TemplateFile.TryReadCsv(path);
