@@ -1,0 +1,66 @@
+using System;
+using System.Linq;
+using Office.StandIn;
+using ZenteVex.Localization;
+using Xunit;
+
+namespace ZenteVex.Tests
+{
+    /// <summary>The new-issues window (job 16) through its handler and Sheets.NewIssues.</summary>
+    public class NewIssuesWindowTests : IDisposable
+    {
+        public NewIssuesWindowTests() => AddIn.SetLanguage(ELanguage.English);
+
+        public void Dispose() => AddIn.SetLanguage(ELanguage.English);
+
+        private static object[] Column(StandInWorksheet sheet, string column) =>
+            Enumerable.Range(8, sheet.UsedRange.Rows.Count - 7).Select(r => sheet.Range[$"{column}{r}"].Value2).Cast<object>().ToArray();
+
+        private static Forms.NewIssues EasternEurope()
+        {
+            var form = new Forms.NewIssues();
+            form.ShowLists();
+            form.Regions.SelectedIndex = form.Regions.Items.IndexOf("Eastern Europe");
+            Assert.Equal(new object[] { "Belarus", "Russia" }, form.Countries.Items.Cast<object>());
+            return form;
+        }
+
+        [Fact]
+        public void TheRegionsCountriesGiveTheirNewIssuesOfEachKind()
+        {
+            AddIn.SignIn();
+            Forms.NewIssues form = EasternEurope();
+            form.ChooseAll.Checked = true;
+            form.Bond.Checked = true;
+            form.GetData();
+            AddIn.WaitForSheet();
+            StandInWorksheet sheet = AddIn.Sheet("GalnerelNewIssues");
+            Assert.Equal("Countries: Belarus; Russia;", sheet.Range["A3"].Value2);
+            Assert.Equal("Issue kinds: Domestic;", sheet.Range["A4"].Value2);
+            Assert.Equal(new object[] { "Severny Bank, BO-05", "OFZ 26901" }, Column(sheet, "B"));
+
+            form.Bond.Checked = false;
+            form.Eurobonds.Checked = true;
+            form.GetData();
+            AddIn.WaitForSheet();
+            sheet = AddIn.Sheet("GalnerelNewIssues");
+            Assert.Equal("Issue kinds: International;", sheet.Range["A4"].Value2);
+            Assert.Equal(new object[] { "Vostok Neft, 5.25% 20nov2028" }, Column(sheet, "B"));
+        }
+
+        [Fact]
+        public void AMissingRegionOrCountryOrNoPlacementGivesItsMessage()
+        {
+            AddIn.SignIn();
+            var form = new Forms.NewIssues();
+            form.ShowLists();
+            Assert.Equal(new[] { ("Новые выпуски", "Пожалуйста, укажите регион") }, TestSupport.AnswerMessageBoxes(form.GetData));
+
+            form = EasternEurope();
+            Assert.Equal(new[] { ("Новые выпуски", "Пожалуйста, укажите страну") }, TestSupport.AnswerMessageBoxes(form.GetData));
+
+            form.Countries.SetItemChecked(0, true);
+            Assert.Equal(new[] { ("Предупреждение", "По вашему запросу ничего не найдено.") }, TestSupport.AnswerMessageBoxes(form.GetData));
+        }
+    }
+}
