@@ -1,10 +1,11 @@
 /*
  * The calendar window: the events to tick (grouped kinds show their group beside them), the period,
- * a region with its countries or else an issuer found by name, and the two issue kinds. The button
+ * a region with its countries or else an issuer found by name, and the two issue kinds (the region,
+ * countries and kinds through RegionChoice). The button
  * sends emissions/events_search a JSON query of the sheet's fields and the chosen event, country
  * or issuer and kind ids over the period (dates as yyyy-MM-dd), and hands the events to
- * Sheets.Calendar with the choice written out. Regions and countries come from the dictionary and
- * are read again each time the window is shown, as their names follow the language.
+ * Sheets.Calendar with the choice written out. Regions and countries are read again each time the
+ * window is shown, as their names follow the language.
  */
 using System;
 using System.Collections.Generic;
@@ -26,11 +27,6 @@ namespace ZenteVex.Forms
     public class Calendar : Form
     {
         /// <summary>
-        /// Issue kind ids of the service (dictionary/emission_kinds): bonds and eurobonds.
-        /// </summary>
-        private const int KindBond = 1, KindEurobonds = 2;
-
-        /// <summary>
         /// The events in the order listed: text key, group key (null for none) and the service's
         /// event id (event_types of its data).
         /// </summary>
@@ -51,25 +47,13 @@ namespace ZenteVex.Forms
         internal readonly Label LabelPeriod = new Label { AutoSize = true };
         internal readonly MaskedTextBox DateStart = new MaskedTextBox { Width = 90, Culture = CultureInfo.InvariantCulture };
         internal readonly MaskedTextBox DateEnd = new MaskedTextBox { Width = 90, Culture = CultureInfo.InvariantCulture };
-        internal readonly Label LabelRegion = new Label { AutoSize = true };
-        internal readonly ComboBox Regions = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 300 };
-        internal readonly CheckedListBox Countries = new CheckedListBox { CheckOnClick = true, Width = 300, Height = 110 };
-        internal readonly CheckBox ChooseAll = new CheckBox { AutoSize = true };
-        internal readonly Label LabelKind = new Label { AutoSize = true };
-        internal readonly CheckBox Bond = new CheckBox { AutoSize = true };
-        internal readonly CheckBox Eurobonds = new CheckBox { AutoSize = true };
+        internal readonly RegionChoice Choice = new RegionChoice();
         internal readonly Label LabelIssuer = new Label { AutoSize = true };
         internal readonly TextBox IssuerName = new TextBox { Width = 300 };
         internal readonly Button ButtonIssuerFind = new Button { AutoSize = true };
         internal readonly ComboBox Issuers = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 300 };
         internal readonly Button ButtonGetData = new Button { AutoSize = true };
 
-        private List<Subregion> _regions = new List<Subregion>();
-        private List<Country> _countries = new List<Country>();
-        /// <summary>
-        /// The countries listed in <see cref="Countries"/>, in its order.
-        /// </summary>
-        private List<Country> _listed = new List<Country>();
         /// <summary>
         /// The rows of emitents/suggest (id, name, ...), in the order of <see cref="Issuers"/>.
         /// </summary>
@@ -82,17 +66,16 @@ namespace ZenteVex.Forms
             var period = new FlowLayoutPanel { AutoSize = true };
             period.Controls.AddRange(new Control[] { DateStart, DateEnd });
             var kinds = new FlowLayoutPanel { AutoSize = true };
-            kinds.Controls.AddRange(new Control[] { Bond, Eurobonds });
+            kinds.Controls.AddRange(new Control[] { Choice.Bond, Choice.Eurobonds });
             var right = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, WrapContents = false };
-            right.Controls.AddRange(new Control[] { LabelPeriod, period, LabelRegion, Regions, Countries, ChooseAll, LabelKind, kinds,
+            right.Controls.AddRange(new Control[] { LabelPeriod, period, Choice.LabelRegion, Choice.Regions, Choice.Countries,
+                Choice.ChooseAll, Choice.LabelKind, kinds,
                 LabelIssuer, IssuerName, ButtonIssuerFind, Issuers, ButtonGetData });
             var panel = new FlowLayoutPanel { Dock = DockStyle.Fill, Padding = new Padding(8), WrapContents = false };
             panel.Controls.AddRange(new Control[] { left, right });
             Controls.Add(panel);
 
             AllEvents.CheckedChanged += (s, e) => Enumerable.Range(0, EventList.Items.Count).ToList().ForEach(i => EventList.SetItemChecked(i, AllEvents.Checked));
-            Regions.SelectedIndexChanged += (s, e) => ShowCountries();
-            ChooseAll.CheckedChanged += (s, e) => Enumerable.Range(0, Countries.Items.Count).ToList().ForEach(i => Countries.SetItemChecked(i, ChooseAll.Checked));
             IssuerName.TextChanged += (s, e) => ShowIssuers(new List<Dictionary<string, string>>());
             ButtonIssuerFind.Click += (s, e) => FindIssuer();
             ButtonGetData.Click += (s, e) => GetData();
@@ -116,11 +99,6 @@ namespace ZenteVex.Forms
             LabelEvents.Text = T("form_event_type");
             AllEvents.Text = T("form_all_events");
             LabelPeriod.Text = T("form_period");
-            LabelRegion.Text = T("form_region");
-            ChooseAll.Text = T("form_choose_all");
-            LabelKind.Text = T("form_kind");
-            Bond.Text = T("form_bond");
-            Eurobonds.Text = T("form_eurobonds");
             LabelIssuer.Text = T("form_issuer_name");
             ButtonIssuerFind.Text = T("form_issuer_find");
             ButtonGetData.Text = T("form_button");
@@ -131,30 +109,8 @@ namespace ZenteVex.Forms
             AllEvents.Checked = false;
             DateStart.Mask = DateEnd.Mask = Language.CurrentLanguage.ToDateMask();
             DateStart.Text = DateEnd.Text = DateTime.Today.ToString(Language.CurrentLanguage.ToDateFormat(), CultureInfo.InvariantCulture);
-
-            _regions = RestDictionaryLoader.LoadSubregionsData(out Response _) ?? new List<Subregion>();
-            if (_regions.Count == 0)
-                PopupProvider.Show(MessagePopup.Notification("form_load_subregions_select_error", "error_caption"));
-            _countries = RestDictionaryLoader.LoadCountriesData(out Response _) ?? new List<Country>();
-            if (_countries.Count == 0)
-                PopupProvider.Show(MessagePopup.Notification("form_load_countries_select_error", "error_caption"));
-
-            Regions.Items.Clear();
-            _regions.ForEach(c => Regions.Items.Add(c.Name));
-            ShowCountries();
+            Choice.Load(nameof(Calendar));
             IssuerName.Text = "";
-        }
-
-        /// <summary>
-        /// Lists the countries of the chosen region, none ticked.
-        /// </summary>
-        private void ShowCountries()
-        {
-            int regionId = Regions.SelectedIndex < 0 ? -1 : _regions[Regions.SelectedIndex].Id;
-            _listed = _countries.Where(c => c.SubregionId == regionId).ToList();
-            Countries.Items.Clear();
-            _listed.ForEach(c => Countries.Items.Add(c.Name));
-            ChooseAll.Checked = false;
         }
 
         private void ShowIssuers(List<Dictionary<string, string>> issuers)
@@ -201,17 +157,16 @@ namespace ZenteVex.Forms
                 return;
             }
             Dictionary<string, string> issuer = Issuers.SelectedIndex < 0 ? null : _issuers[Issuers.SelectedIndex];
-            List<Country> countries = Countries.CheckedIndices.Cast<int>().Select(i => _listed[i]).ToList();
+            List<Country> countries = Choice.ChosenCountries;
             string message = issuer != null ? null
                 : IssuerName.Text.Trim().Length > 0 ? "form_no_issuer_chosen"
-                : Regions.SelectedIndex < 0 ? "form_no_region_chosen"
+                : Choice.Region == null ? "form_no_region_chosen"
                 : countries.Count == 0 ? "form_no_country_chosen" : null;
             if (message != null)
             {
                 PopupProvider.Show(MessagePopup.Load(nameof(Calendar), message, "form_title"));
                 return;
             }
-            var kinds = new[] { (Bond, KindBond), (Eurobonds, KindEurobonds) }.Where(c => c.Item1.Checked).ToList();
 
             var query = new Dictionary<string, object>
             {
@@ -219,7 +174,7 @@ namespace ZenteVex.Forms
                 ["date_from"] = start.ToString("yyyy-MM-dd"),
                 ["date_to"] = end.ToString("yyyy-MM-dd"),
                 ["event_ids"] = events.Select(i => Events[i].Id),
-                ["kind_ids"] = kinds.Select(c => c.Item2),
+                ["kind_ids"] = Choice.KindIds,
             };
             if (issuer != null)
                 query["emitent_ids"] = new[] { issuer["id"] };
@@ -233,9 +188,8 @@ namespace ZenteVex.Forms
             }
 
             DialogResult = DialogResult.OK;
-            // Names as the sheet's own "all kinds" text has them ("A; B;"); both kinds or none print that text.
-            new Sheets.Calendar().Process(list, DateStart.Text, DateEnd.Text, string.Join(" ", events.Select(i => EventList.Items[i] + ";")),
-                string.Join(" ", countries.Select(c => c.Name + ";")), issuer?["name"], kinds.Count == 1 ? kinds[0].Item1.Text + ";" : "");
+            new Sheets.Calendar().Process(list, DateStart.Text, DateEnd.Text, RegionChoice.Names(events.Select(i => (string)EventList.Items[i])),
+                RegionChoice.Names(countries.Select(c => c.Name)), issuer?["name"], Choice.KindsName);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace ZenteVex.Tests
             form.EventList.SetItemChecked(form.EventList.Items.IndexOf("Option: Option (Put)"), true);
             form.DateStart.Text = "01/01/2024";
             form.DateEnd.Text = "06/30/2025";
-            form.Regions.SelectedIndex = form.Regions.Items.IndexOf("Eastern Europe");
+            form.Choice.Regions.SelectedIndex = form.Choice.Regions.Items.IndexOf("Eastern Europe");
             return form;
         }
 
@@ -34,7 +34,7 @@ namespace ZenteVex.Tests
         {
             AddIn.SignIn();
             Forms.Calendar form = CouponsAndPuts();
-            form.ChooseAll.Checked = true;
+            form.Choice.ChooseAll.Checked = true;
             form.GetData();
             AddIn.WaitForSheet();
             StandInWorksheet sheet = AddIn.Sheet("GalnerelCalendar");
@@ -68,7 +68,7 @@ namespace ZenteVex.Tests
             Assert.Equal(new[] { ("Предупреждение", "Некорректная дата") }, TestSupport.AnswerMessageBoxes(form.GetData));
             form.DateEnd.Text = "06/30/2025";
             Assert.Equal(new[] { ("Календарь событий", "Пожалуйста, укажите страну либо организацию") }, TestSupport.AnswerMessageBoxes(form.GetData));
-            form.Regions.SelectedIndex = -1;
+            form.Choice.Regions.SelectedIndex = -1;
             Assert.Equal(new[] { ("Календарь событий", "Пожалуйста, укажите регион") }, TestSupport.AnswerMessageBoxes(form.GetData));
 
             form.IssuerName.Text = "Se";

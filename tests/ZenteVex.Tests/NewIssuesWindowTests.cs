@@ -20,8 +20,8 @@ namespace ZenteVex.Tests
         {
             var form = new Forms.NewIssues();
             form.ShowLists();
-            form.Regions.SelectedIndex = form.Regions.Items.IndexOf("Eastern Europe");
-            Assert.Equal(new object[] { "Belarus", "Russia" }, form.Countries.Items.Cast<object>());
+            form.Choice.Regions.SelectedIndex = form.Choice.Regions.Items.IndexOf("Eastern Europe");
+            Assert.Equal(new object[] { "Belarus", "Russia" }, form.Choice.Countries.Items.Cast<object>());
             return form;
         }
 
@@ -30,8 +30,8 @@ namespace ZenteVex.Tests
         {
             AddIn.SignIn();
             Forms.NewIssues form = EasternEurope();
-            form.ChooseAll.Checked = true;
-            form.Bond.Checked = true;
+            form.Choice.ChooseAll.Checked = true;
+            form.Choice.Bond.Checked = true;
             form.GetData();
             AddIn.WaitForSheet();
             StandInWorksheet sheet = AddIn.Sheet("GalnerelNewIssues");
@@ -39,8 +39,8 @@ namespace ZenteVex.Tests
             Assert.Equal("Issue kinds: Domestic;", sheet.Range["A4"].Value2);
             Assert.Equal(new object[] { "Severny Bank, BO-05", "OFZ 26901" }, Column(sheet, "B"));
 
-            form.Bond.Checked = false;
-            form.Eurobonds.Checked = true;
+            form.Choice.Bond.Checked = false;
+            form.Choice.Eurobonds.Checked = true;
             form.GetData();
             AddIn.WaitForSheet();
             sheet = AddIn.Sheet("GalnerelNewIssues");
@@ -59,7 +59,7 @@ namespace ZenteVex.Tests
             form = EasternEurope();
             Assert.Equal(new[] { ("Новые выпуски", "Пожалуйста, укажите страну") }, TestSupport.AnswerMessageBoxes(form.GetData));
 
-            form.Countries.SetItemChecked(0, true);
+            form.Choice.Countries.SetItemChecked(0, true);
             Assert.Equal(new[] { ("Предупреждение", "По вашему запросу ничего не найдено.") }, TestSupport.AnswerMessageBoxes(form.GetData));
         }
     }
