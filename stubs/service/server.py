@@ -836,6 +836,8 @@ def mp_rows(c, eids, with_emission=False):
         b, d = svc.bonds[eid], pdate(m["date"])
         r = dict(pick(m, "ask bid last"), emitent_id=pid, name_of_emitent=svc.name("emitents", pid, c.lang), date=ts(d))
         r.update({"yield_" + k: (b.evaluate(d, clean=m[k]) or {}).get("y") if m.get(k) is not None else None for k in ("ask", "bid", "last")})
+        if not with_emission:  # an issue's own dealer quotes carry yields in percent (Sheets/Issue.cs writes them as received)
+            r.update({k: v * 100 for k, v in r.items() if k.startswith("yield_") and v is not None})
         if with_emission:
             r.update(pick(svc.em_base(svc.emissions[eid], c.lang), "emission_id isin_code isin_code_144a state_reg_number maturity_date currency_id "
                           "currency_name document emitent_country_name emitent_name kind_name status_name number_of_emission nominal_price "
