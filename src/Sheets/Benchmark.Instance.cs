@@ -320,12 +320,12 @@ namespace ZenteVex.Sheets
 
             //используем тот же метод построения данных, что и для обычных карт, но строим их на листе бенчмарков
             //Invoke - для того, чтобы графики выходили на том же потоке диспатчера
-            _myDispatcher.Invoke(() =>
+            _myDispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Send, new Action(() =>
             {
                 // This class does not override SetContentChartData, so the base class version
                 // runs, with the SetChartSeries override below supplying its series.
                 SetContentChartData();
-            });
+            }));
 
         }
 

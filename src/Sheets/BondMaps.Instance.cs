@@ -343,10 +343,10 @@ namespace ZenteVex.Sheets
             Logger.Instance.Debug("Строим график на основе полученных данных");
 
             //Invoke - для того, чтобы графики выходили на том же потоке диспатчера
-            _myDispatcher.Invoke(() =>
+            _myDispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Send, new Action(() =>
             {
                 SetContentChartData();
-            });
+            }));
 
         }
         /// <summary>

@@ -182,7 +182,7 @@ namespace ZenteVex.Sheets
 
             // The chart is changed on the dispatcher's thread, not on the background task thread
             // that runs this method.
-            _myDispatcher.Invoke(() => { SetContentChartData(); });
+            _myDispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Send, new Action(() => { SetContentChartData(); }));
         }
         /// <summary>
         ///     Инициализация параметров для серии

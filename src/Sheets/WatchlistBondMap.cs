@@ -329,7 +329,7 @@ namespace ZenteVex.Sheets
             }
 
             // Series are built through _myDispatcher rather than directly on this task's thread.
-            _myDispatcher.Invoke(() => SetContentChartData(emissionCharts));
+            _myDispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Send, new Action(() => SetContentChartData(emissionCharts)));
         }
 
         private void SetContentChartData(List<Dictionary<string, string>> emissionCharts)

@@ -21,6 +21,7 @@ namespace ZenteVex.Host
         private static void Main()
         {
             Opener.StandIn.ShellOpen.Install();
+            Wpf.StandIn.DispatcherInvoke.Install();
             Application.EnableVisualStyles();
             var host = new AddInHost();
             host.Application.Workbooks.Add();

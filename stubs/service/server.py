@@ -1160,7 +1160,7 @@ def r_wl_bonds(c):
             r.update({"wl.rating_%s_national_%s" % (kind, a): ratings.get(a, "") for a in ("1202", "56707", "59095", "132465")})
             r.update({"wl.%s_maxratings_msf_%s_currency" % (kind, x): ratings.get("1202", "") for x in ("foreign", "local")})
         out.append(r)
-    order = {1: 0, 3: 1, 2: 2}
+    order = {192: 0, 3: 1, 128: 2}
     return sorted(out, key=lambda r: (order.get(r["wl.emission_status_id"], 9), r["group_name"], r["wl.id"]))
 
 

@@ -27,6 +27,7 @@ namespace ZenteVex.Tests
         static AddIn()
         {
             Opener.StandIn.ShellOpen.Install();
+            Wpf.StandIn.DispatcherInvoke.Install();
             Environment.SetEnvironmentVariable("PATH", Path.Combine(Root, "stubs", "opener") + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
             Environment.SetEnvironmentVariable("ZENTEVEX_OPENED", OpenedFile);
             Directory.SetCurrentDirectory(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), $"zentevex-{Guid.NewGuid():N}")).FullName);

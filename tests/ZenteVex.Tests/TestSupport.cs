@@ -54,5 +54,15 @@ namespace ZenteVex.Tests
             ThisAddIn.IsAuthorized = !string.IsNullOrEmpty(response?.Auth?.Login);
             ThisAddIn.UserContactId = response?.Auth?.ContactId ?? 0;
         }
+
+        /// <summary>
+        /// Signs in the paid user with an empty watchlist and no maps of their own (no two-factor step).
+        /// </summary>
+        internal static void SignInTrader()
+        {
+            var response = new Pinger().Authorize("trader@paid.test", "Trade-2024!");
+            ThisAddIn.IsAuthorized = !string.IsNullOrEmpty(response?.Auth?.Login);
+            ThisAddIn.UserContactId = response?.Auth?.ContactId ?? 0;
+        }
     }
 }

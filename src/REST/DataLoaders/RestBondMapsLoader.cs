@@ -1,9 +1,10 @@
 /*
- * Loads market map data through the BondMaps REST class. It covers three cases: benchmark values
- * for a benchmark id on a date, the issues of a preset market map, and a map built from the
- * current user's watchlist. Each method logs, calls its endpoint, runs the base reply check and
- * parses a non-empty row list into its own item type. A failed check or an empty row list returns
- * null. The raw reply always goes back through the out parameter.
+ * Loads market map data through the BondMaps REST class: benchmark values for a benchmark id on a
+ * date, the issues of a preset market map, a map built from the current user's watchlist, and the
+ * three lists the bond map window offers (preset maps, the user's maps, supported benchmarks) as
+ * BondMapsItem rows. Each method logs, calls its endpoint, runs the base reply check and parses a
+ * non-empty row list into its own item type. A failed check or an empty row list returns null. The
+ * raw reply always goes back through the out parameter.
  */
 using System.Collections.Generic;
 using ZenteVex.REST.Data;
@@ -96,6 +97,62 @@ namespace ZenteVex.REST.DataLoaders
 					return BondmapByWatchlist.Parse(respItems);
 				}
 				Logger.Debug("Получили пустые данные для карты рынка на основе watchlist-а текущего пользователя");
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Загрузить список преднастроенных карт рынка
+		/// </summary>
+		/// <param name="response">Данные диагностического сообщения от сервера</param>
+		/// <returns>Коллекцию преднастроенных карт рынка</returns>
+		internal static List<BondMapsItem> LoadPreconfiguredData(out Response response)
+		{
+			Logger.Debug("Получаем список преднастроенных карт рынка");
+			response = REST.Preconfigured();
+			return ParseList(response, "преднастроенных карт рынка");
+		}
+
+		/// <summary>
+		/// Загрузить список карт рынка текущего пользователя
+		/// </summary>
+		/// <param name="response">Данные диагностического сообщения от сервера</param>
+		/// <returns>Коллекцию карт рынка пользователя с их запросами</returns>
+		internal static List<BondMapsItem> LoadCustomData(out Response response)
+		{
+			Logger.Debug("Получаем список карт рынка текущего пользователя");
+			response = REST.Custom();
+			return ParseList(response, "карт рынка текущего пользователя");
+		}
+
+		/// <summary>
+		/// Загрузить список поддерживаемых бенчмарков
+		/// </summary>
+		/// <param name="response">Данные диагностического сообщения от сервера</param>
+		/// <returns>Коллекцию бенчмарков</returns>
+		internal static List<BondMapsItem> LoadBenchmarksSupportedListData(out Response response)
+		{
+			Logger.Debug("Получаем список поддерживаемых бенчмарков");
+			response = REST.BenchmarksSupportedList();
+			return ParseList(response, "поддерживаемых бенчмарков");
+		}
+
+		/// <summary>
+		/// Разобрать ответ со списком карт рынка или бенчмарков; null, если ответ не прошёл проверку или пуст
+		/// </summary>
+		private static List<BondMapsItem> ParseList(Response response, string listName)
+		{
+			if (CheckServerResponse(response))
+			{
+				List<Dictionary<string, string>> respItems = response.Response.Items;
+
+				if (respItems != null
+				    && respItems.Count > 0)
+				{
+					Logger.Debug("Получили список " + listName);
+					return BondMapsItem.Parse(respItems);
+				}
+				Logger.Debug("Получили пустой список " + listName);
 			}
 			return null;
 		}

@@ -1,7 +1,7 @@
 /*
- * Loads the list of rating agencies from the service. The result is null both when
- * CheckServerResponse rejects the reply and when the reply has no rows, and the out reply lets the
- * caller tell these two cases apart.
+ * Loads the list of rating agencies, and the issuers found by name or by an issue's code, from the
+ * service. The result is null both when CheckServerResponse rejects the reply and when the reply
+ * has no rows, and the out reply lets the caller tell these two cases apart.
  */
 using ZenteVex.REST.Data;
 using ZenteVex.REST.Helpers;
@@ -28,6 +28,37 @@ namespace ZenteVex.REST.DataLoaders
                     return RatingAgency.Parse(items);
                 }
                 Logger.Debug("Получили пустой список рейтинговых агентств", "", 0, 1);
+            }
+            return null;
+        }
+
+        internal static List<EmitentSuggest> LoadSuggestData(string searchQuery, out Response response)
+        {
+            Logger.Debug("Получаем список эмитентов по запросу: \"" + searchQuery + "\"", "", 0, 1);
+
+            response = REST.Suggest(searchQuery);
+            return ParseEmitents(response, searchQuery);
+        }
+
+        internal static List<EmitentSuggest> LoadInfoByEmissionCodeData(string code, out Response response)
+        {
+            Logger.Debug("Получаем список эмитентов по коду выпуска: \"" + code + "\"", "", 0, 1);
+
+            response = REST.GetInfoByEmissionCode(code);
+            return ParseEmitents(response, code);
+        }
+
+        private static List<EmitentSuggest> ParseEmitents(Response response, string query)
+        {
+            if (CheckServerResponse(response))
+            {
+                var items = response.Response.Items;
+                if (items != null && items.Count > 0)
+                {
+                    Logger.Debug("Получили список эмитентов по запросу: \"" + query + "\"", "", 0, 1);
+                    return EmitentSuggest.Parse(items);
+                }
+                Logger.Debug("Получили пустой список эмитентов по запросу: \"" + query + "\"", "", 0, 1);
             }
             return null;
         }
