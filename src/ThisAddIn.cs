@@ -5,7 +5,9 @@
  * has expired.
  */
 using System;
+using System.Linq;
 using ZenteVex.Helpers;
+using ZenteVex.Localization;
 using ZenteVex.Settings;
 using ZenteVex.User;
 
@@ -42,6 +44,9 @@ namespace ZenteVex
         {
             Logger.Instance.Debug("Запуск add-in", StartupGroup, 0, 1);
             General.LoadSettings();
+            var language = Localization.Language.ListLanguages.FirstOrDefault(c => c.ToISO() == Properties.Settings.Default.Language);
+            if (language != ELanguage.None)
+                SetLanguage(language);
             Logger.Instance.Debug($"Язык: {Localization.Language.CurrentLanguage}, {I18N.Language.CurrentLanguage}", StartupGroup);
             I18N.Dictionary.LoadTranslations();
 
@@ -84,6 +89,15 @@ namespace ZenteVex
             IsAuthorized = false;
             UserContactId = 0;
             InvalidateRibbon();
+        }
+
+        /// <summary>
+        /// Язык интерфейса для обоих наборов переводов
+        /// </summary>
+        internal static void SetLanguage(ELanguage language)
+        {
+            Localization.Language.SetCurrentLanguage(language);
+            I18N.Language.SetCurrentLanguage(language == ELanguage.Russian ? I18N.ELanguage.Russian : I18N.ELanguage.English);
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 /*
  * The user-scoped application settings that Settings/General.cs loads and saves by name, as the
- * settings designer generates them from Settings.settings. They are kept in the user configuration
+ * settings designer generates them from Settings.settings, and the interface language that the
+ * Settings window keeps and ThisAddIn restores at start. They are kept in the user configuration
  * file whose presence General.LoadSettings checks, wherever the runtime puts that file.
  */
 using System.Configuration;
@@ -176,6 +177,15 @@ namespace ZenteVex.Properties
         {
             get { return (string)this["UserPassword"]; }
             set { this["UserPassword"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DebuggerNonUserCode]
+        [DefaultSettingValue("")]
+        public string Language
+        {
+            get { return (string)this["Language"]; }
+            set { this["Language"] = value; }
         }
         }
 
