@@ -1,6 +1,6 @@
 /*
- * Builds message box content. Load turns dictionary keys into the text and caption, always
- * translating to Russian, and Notification fixes the dictionary name to Notifications. The result
+ * Builds message box content. Load turns dictionary keys into the text and caption, in the
+ * interface language, and Notification fixes the dictionary name to Notifications. The result
  * is a plain object that is later handed to PopupProvider.Show.
  */
 using System.Windows.Forms;
@@ -44,12 +44,12 @@ namespace ZenteVex.Helpers
             // captionKey keeps the caption empty.
             if (!string.IsNullOrEmpty(key))
             {
-                text = LocalizationProvider.Translate(dictionaryName, key, ELanguage.Russian);
+                text = LocalizationProvider.Translate(dictionaryName, key, ELanguage.None);
             }
 
             if (!string.IsNullOrEmpty(captionKey))
             {
-                caption = LocalizationProvider.Translate(dictionaryName, captionKey, ELanguage.Russian);
+                caption = LocalizationProvider.Translate(dictionaryName, captionKey, ELanguage.None);
             }
 
             return new MessagePopup(text, caption, buttons, icon);

@@ -1,6 +1,6 @@
 /*
- * Maps each supported language to its ISO code, display name, date format, input mask and site
- * links. Every method handles only Russian and English and throws ArgumentException for any other
+ * Maps each supported language to its ISO code, display name, date format, input mask, site
+ * links and the version-info parameter name. Every method handles only Russian and English and throws ArgumentException for any other
  * value, ELanguage.None included, so callers must resolve None to a real language first. The links
  * are built from each language's base address in General.
  */
@@ -120,6 +120,23 @@ namespace ZenteVex.Localization
                     return new Uri(General.UriGalnerelRU, "emissions/issue/" + emissionId).AbsoluteUri;
                 case ELanguage.English:
                     return new Uri(General.UriGalnerelEN, "emissions/issue/" + emissionId).AbsoluteUri;
+                default:
+                    throw new ArgumentException($@"Неизвестный тип {language.GetType().FullName}: ""{language}""");
+            }
+        }
+
+        /// <summary>
+        /// Имя параметра ссылки на последнюю версию
+        /// </summary>
+        /// <param name="language">Enum значение</param>
+        public static string ToLastVersionInfoParamName(this ELanguage language)
+        {
+            switch (language)
+            {
+                case ELanguage.Russian:
+                    return "url_rus";
+                case ELanguage.English:
+                    return "url_eng";
                 default:
                     throw new ArgumentException($@"Неизвестный тип {language.GetType().FullName}: ""{language}""");
             }

@@ -596,6 +596,7 @@ namespace ZenteVex.Menu
 
                     // The final agency order depends on the interface language.
                     if (Language.CurrentLanguage == ELanguage.Russian) {
+                        list = list.OrderBy(c => c.Id).ToList();
                         foreach (var id in new List<Int32> { 132465, 59095, 56707, 1202 }) {
                             var ra = list.FirstOrDefault(c => c.Id == id);
                             if (ra != null) {
@@ -603,8 +604,6 @@ namespace ZenteVex.Menu
                                 list.Insert(0, ra);
                             }
                         }
-
-                        list = list.OrderBy(c => c.Id).ToList();
                     } else {
                         // Для английской версии аддина, у нас будет сортировка по ID, но Expert в конце
                         var expert = list.FirstOrDefault(c => c.Name.Equals("Expert RA"));

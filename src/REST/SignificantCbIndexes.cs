@@ -53,5 +53,15 @@ namespace ZenteVex.REST
             Response response = MakeRequest("last_value", arg);
             return response;
         }
+
+        /// <summary>
+        /// Метод выдаёт последние значения значимых индексов выбранной группы.
+        /// </summary>
+        /// <param name="groupsId">ID группы значимых индексов.</param>
+        /// <returns></returns>
+        public Response LastValue(string groupsId)
+        {
+            return LastValue(new List<string> { groupsId });
+        }
     }
 }

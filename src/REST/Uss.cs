@@ -1,8 +1,9 @@
 /*
  * Calls the "BondSearch" server method of the "uss" group with no parameters and returns the
- * Response from the inherited MakeRequest. The method name keeps its capital letters exactly as
- * written.
+ * Response from the inherited MakeRequest; the overload with a contact ID sends it as "contactId".
+ * The method name keeps its capital letters exactly as written.
  */
+using System.Collections.Generic;
 using ZenteVex.REST.Helpers;
 using ZenteVex.REST.Includes;
 using Newtonsoft.Json;
@@ -34,5 +35,21 @@ namespace ZenteVex.REST
             Response response = MakeRequest("BondSearch");
             return response;
         }        
+
+        /// <summary>
+        /// Поиск облигаций контакта.
+        /// </summary>
+        /// <param name="contactId">ID контакта.</param>
+        /// <returns></returns>
+        public Response BondSearch(int contactId)
+        {
+            Dictionary<string, string> arg = new Dictionary<string, string>
+            {
+                { "contactId", contactId.ToString() }
+            };
+
+            Response response = MakeRequest("BondSearch", arg);
+            return response;
+        }
     }
 }

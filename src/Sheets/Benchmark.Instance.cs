@@ -76,6 +76,17 @@ namespace ZenteVex.Sheets
                 );
             });
         }
+
+        /// <summary>
+        /// Обработка листа с бенчмарками по строкам ответа сервера
+        /// </summary>
+        /// <param name="listOfBenchmarkItems">строки значений бенчмарка</param>
+        /// <param name="benchmarkName">название бенчмарка</param>
+        /// <param name="benchmarkDate">дата расчета бенчмарка</param>
+        public void ProcessBenchmarks(List<Dictionary<string, string>> listOfBenchmarkItems, string benchmarkName, string benchmarkDate)
+        {
+            Process(BenchmarkValue.Parse(listOfBenchmarkItems), benchmarkName, benchmarkDate);
+        }
         #endregion
         #region Private properties
         /// <summary>

@@ -97,6 +97,8 @@ namespace ZenteVex.Sheets
             15,     //6-ный хэдэр
             15,     //Заголовки
             15,     //Имя инструмента
+            15,     //Пустая строка
+            15,     //Пустая строка
             40,     //Описание
         };
 
@@ -280,6 +282,7 @@ namespace ZenteVex.Sheets
             // column gets none.
             var stringColumnHead = new SheetColumnSettings();
             var dateColumnHead = new SheetColumnSettings(EColumnFormattingType.Date, EColumnFormattingType.Center);
+            var timeColumnHead = new SheetColumnSettings(EColumnFormattingType.Time, EColumnFormattingType.Center);
             var stringColumnHeadAll = new SheetColumnSettings(default(EColumnFormattingType));
             var rateColumnHead = new SheetColumnSettings(EColumnFormattingType.Numeric) { FixedNumericLength = 2 };
             var disabledWithCurrencyColumnHead = new SheetColumnSettings(EColumnFormattingType.AutoSize, EColumnFormattingType.Numeric) { FixedNumericLength = 0 };
@@ -299,13 +302,13 @@ namespace ZenteVex.Sheets
                 // missing rate stays empty.
                 Double? percent = item.FlowCuponRate == null ? null : item.FlowCuponRate * 100;
                 Double? coupon = null;
-                // The scaled amount is computed only for event ids 1, 4 and 5, and only with a
+                // The scaled amount is computed only for event ids 1, 4 and 6, and only with a
                 // positive nominal, which also rules out division by zero below.
-                if (item.EventId == 1 || item.EventId == 4 || item.EventId == 5)
+                if (item.EventId == 1 || item.EventId == 4 || item.EventId == 6)
                 {
                     if (item.NominalPrice != null && item.NominalPrice > 0)
                     {
-                        // Event id 1 scales the per-bond coupon sum, and ids 4 and 5 scale the
+                        // Event id 1 scales the per-bond coupon sum, and ids 4 and 6 scale the
                         // per-bond redemption.
                         Double? tempValue = item.EventId == 1 ? item.FlowCuponSum : item.FlowRedemtion;
 
@@ -353,7 +356,7 @@ namespace ZenteVex.Sheets
                     new Tuple<string, SheetColumnSettings>(item.NominalPrice?.ToString(), currencyColumnHead),   //Номинал
                     new Tuple<string, SheetColumnSettings>(item.OffertDateOpen, dateColumnHead),                 //Дата начала приема заявок от инвесторов
                     new Tuple<string, SheetColumnSettings>(item.OffertDateClose, dateColumnHead),                //Дата окончания приема заявок от инвесторов
-                    new Tuple<string, SheetColumnSettings>(item.OffertNoticePeriod, dateColumnHead),             //Период извещения об исполнении оферты
+                    new Tuple<string, SheetColumnSettings>(item.OffertNoticePeriod, disabledWithCurrencyColumnHead),             //Период извещения об исполнении оферты
                     new Tuple<string, SheetColumnSettings>(item.OffertPrice?.ToString(), currencyColumnHead),    //Цена оферты(ОБЛ)/выкупа(БО)/пут-опциона(КО)
                     new Tuple<string, SheetColumnSettings>(percent?.ToString(), currencyColumnHead),             //Ставка купона
                     new Tuple<string, SheetColumnSettings>(item.FlowCuponSum?.ToString(), currencyColumnHead),   //Размер купона с датой расчёта
@@ -366,8 +369,8 @@ namespace ZenteVex.Sheets
                     new Tuple<string, SheetColumnSettings>(item.Bookrunners, stringColumnHeadLongAll),           //Букраннеры
                     new Tuple<string, SheetColumnSettings>(item.PriceOfPrimaryPlacing?.ToString(), currencyColumnHead),    //Цена первичного размещения
                     new Tuple<string, SheetColumnSettings>(item.IncomeOfPrimaryPlacing?.ToString(), currencyColumnHead),   //Доход при первичном размещении
-                    new Tuple<string, SheetColumnSettings>(item.BookOpeningTime, dateColumnHead),                //Время открытия книги
-                    new Tuple<string, SheetColumnSettings>(item.BookClosingTime, dateColumnHead),                //Время закрытия книги
+                    new Tuple<string, SheetColumnSettings>(item.BookOpeningTime, timeColumnHead),                //Время открытия книги
+                    new Tuple<string, SheetColumnSettings>(item.BookClosingTime, timeColumnHead),                //Время закрытия книги
                     new Tuple<string, SheetColumnSettings>(item.LowCouponGuidance?.ToString(), rateColumnHead),          //Нижняя граница объема маркетинга по купону
                     new Tuple<string, SheetColumnSettings>(item.HighCouponGuidance?.ToString(), rateColumnHead),         //Верхняя граница объема маркетинга по купону
                     new Tuple<string, SheetColumnSettings>(item.LowYieldGuidance?.ToString(), rateColumnHead),           //Нижняя граница объема маркетинга по доходности

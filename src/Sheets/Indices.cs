@@ -162,7 +162,7 @@ namespace ZenteVex.Sheets
                         if (!item.ContainsKey("value") || !item.ContainsKey("type_id")) continue;
 
                         int valueGroup = int.Parse(item["index_group_id"]);
-                        string valueType = item["Type"];
+                        string valueType = item["type"];
                         string valueItem = item["value"];
 
                         if (itemIdIndexGroup.Key != valueGroup) continue;

@@ -682,7 +682,7 @@ namespace ZenteVex.Sheets
             }
 
             string[] headerColumns = LocalizationProvider.Translate(Name, default(ELanguage), new string[] {
-                "block_offerts_header", "block_offerts_date", "block_offerts_period", "block_offerts_offert_type", "block_offerts_option_type", "block_offerts_spread", "block_offerts_until_date", "block_offerts_price", "block_offerts_amount", "block_offerts_info-off_price"
+                "block_offerts_header", "block_offerts_date", "block_offerts_period", "block_offerts_offert_type", "block_offerts_option_type", "block_offerts_spread", "block_offerts_until_date", "block_offerts_price", "block_offerts_amount", "block_offerts_info"
             });
 
             int rowIndex = ExcelSheet.UsedRange.Row + ExcelSheet.UsedRange.Rows.Count + 1;

@@ -157,19 +157,25 @@ namespace ZenteVex.Sheets {
                 Cell = $"M{SheetTitleRowIndex}",
                 Key = "comment_marketprice",
                 isFontBold = false,
-                FontSize = 9
+                FontSize = 9,
+                Width = 190,
+                Height = 20
             },
             new ExcelSheetCellComment() {
                 Cell = $"Q{SheetTitleRowIndex}",
                 Key = "comment_indicative_price",
                 isFontBold = false,
-                FontSize = 9
+                FontSize = 9,
+                Width = 190,
+                Height = 110
             },
             new ExcelSheetCellComment() {
                 Cell = $"R{SheetTitleRowIndex}",
                 Key = "comment_indicative_price_type",
                 isFontBold = false,
-                FontSize = 9
+                FontSize = 9,
+                Width = 190,
+                Height = 110
             }
         };
         /// <summary>

@@ -166,8 +166,10 @@ namespace ZenteVex.Sheets
             // Заполнение данных с дерева номенклатуры.
             Logger.Instance.Debug("Парсинг данных номенклатуры");
             // _listNomenclature is replaced on every run. The later sort and every section lookup
-            // use this new list.
-            _listNomenclature = Nomenclature.FindLinks(listOfNomenclatureItems);
+            // use this new list. Rows without id or order, or of an unknown report type, are
+            // skipped; a missing list gives none.
+            _listNomenclature = listOfNomenclatureItems == null ? null : Nomenclature.FindLinks(listOfNomenclatureItems
+                .Where(c => c.Id != null && c.Order != null && Enum.IsDefined(typeof(EIssuerReport), c.ReportType)).ToList());
 
             // Сортирование элементов номенклатуры
             Logger.Instance.Debug("Сортировка номенклатуры");
@@ -478,8 +480,8 @@ namespace ZenteVex.Sheets
                     // цикл добавления объектов и настройки вида
                     var cellRow = furtherRow;
                     // Items with codes 103 and 106 are skipped above, so they get no row and their
-                    // values are never written.
-                    var title = item.Name;
+                    // values are never written. Code 105 is shown under its own caption.
+                    var title = item.Code == "105" ? LocalizationProvider.Translate(Name, "indicator_105", ELanguage.Russian) : item.Name;
 
                     // ---
                     // присваиваем наименование объекта
@@ -559,7 +561,7 @@ namespace ZenteVex.Sheets
             if (listNomenclature == null || listNomenclature.Count == 0) return;
 
             //корень
-            listNomenclature.OrderBy(c => c.ReportType);
+            listNomenclature.Sort((a, b) => a.ReportType.CompareTo(b.ReportType));
 
             // проверка наличия подэлементов в корне
             foreach (var item in listNomenclature)

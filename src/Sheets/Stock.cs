@@ -157,9 +157,9 @@ namespace ZenteVex.Sheets
             currentRow = startRow + 3;
             SetValue(ExcelSheet.Range[$"{currentColumn}{currentRow}"], stockData.NominalPrice, XlHAlign.xlHAlignRight, CellFormatHelper.ToMinimumNumeric(2), cellStyle);
             currentRow++;
-            SetValue(ExcelSheet.Range[$"{currentColumn}{currentRow}"], stockData.CurrencyName, XlHAlign.xlHAlignRight, CellFormatHelper.ToIntNumeric(), cellStyle2);
+            SetValue(ExcelSheet.Range[$"{currentColumn}{currentRow}"], stockData.CurrencyName, XlHAlign.xlHAlignRight, CellFormatHelper.ToAnyString(), cellStyle2);
             currentRow++;
-            SetValue(ExcelSheet.Range[$"{currentColumn}{currentRow}"], stockData.AnnouncedVolume, XlHAlign.xlHAlignRight, CellFormatHelper.ToAnyString(), cellStyle);
+            SetValue(ExcelSheet.Range[$"{currentColumn}{currentRow}"], stockData.AnnouncedVolume, XlHAlign.xlHAlignRight, CellFormatHelper.ToIntNumeric(), cellStyle);
             currentRow++;
             SetValue(ExcelSheet.Range[$"{currentColumn}{currentRow}"], stockData.CUSIP, XlHAlign.xlHAlignRight, CellFormatHelper.ToAnyString(), cellStyle2);
             currentRow++;

@@ -164,9 +164,9 @@ namespace ZenteVex.Sheets
                 return new ExcelSheetCellComment[]
                 {
                     // комментарий к данным ячейки марктек
-                    new ExcelSheetCellComment { Cell = String.Format("P{0}", SheetTitleRowIndex), Key="comment_marketprice", isFontBold = false, FontSize = 9 },
-                    new ExcelSheetCellComment { Cell = String.Format("T{0}", SheetTitleRowIndex), Key="comment_indicative_price", isFontBold = false, FontSize = 9 },
-                    new ExcelSheetCellComment { Cell = String.Format("U{0}", SheetTitleRowIndex), Key="comment_indicative_price_type", isFontBold = false, FontSize = 9 }
+                    new ExcelSheetCellComment { Cell = String.Format("P{0}", SheetTitleRowIndex), Key="comment_marketprice", isFontBold = false, FontSize = 9, Width = 190, Height = 20 },
+                    new ExcelSheetCellComment { Cell = String.Format("T{0}", SheetTitleRowIndex), Key="comment_indicative_price", isFontBold = false, FontSize = 9, Width = 190, Height = 110 },
+                    new ExcelSheetCellComment { Cell = String.Format("U{0}", SheetTitleRowIndex), Key="comment_indicative_price_type", isFontBold = false, FontSize = 9, Width = 190, Height = 110 }
                     
                 };
             }

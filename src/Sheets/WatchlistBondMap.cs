@@ -267,7 +267,7 @@ namespace ZenteVex.Sheets
 
             // Row counter advanced once per filtered emission, in the same order and with the same
             // Coupon filter as the written table.
-            var emissionReference = startRow - 2;
+            var emissionReference = startRow - 1;
             string chartName = null;
             var chartClearStartRow = 0;
             var chartClearLastRow = 0;
@@ -306,11 +306,11 @@ namespace ZenteVex.Sheets
                 // Завершение обработки каждой валютной карты, для построения графика - загружаем в словарь в виду сложности 
                 // построения графика и сильной связаности построения графика с логикой создания каждой валютной карты.
                 // Поэтому построение графика будет в отдельном потоке.
-                if (chartName != emission.CurrencyName || index == emissionsList.Count - 1)
+                if (index == emissionsList.Count - 1 || emissionsList[index + 1].CurrencyName != chartName)
                 {
-                    // A group is closed when the currency changes or the last emission is reached.
-                    // Its ranges are stored, the counters reset to 0, and the new currency becomes
-                    // the current name.
+                    // A group is closed at its last row: the next emission has another currency, or
+                    // this is the last one. Its ranges are stored, the counters reset to 0, and the
+                    // name is cleared for the next currency.
                     emissionCharts.Add(new Dictionary<string, string>
                     {
                         {"chart_name", chartName},
@@ -320,7 +320,7 @@ namespace ZenteVex.Sheets
                         {"offer_lastRow", chartOfferLastRow.ToString()}
                     });
 
-                    chartName = emission.CurrencyName;
+                    chartName = null;
                     chartClearStartRow = 0;
                     chartClearLastRow = 0;
                     chartOfferStartRow = 0;

@@ -153,10 +153,11 @@ namespace ZenteVex.Sheets
             Logger.Instance.Debug($"Данные для обновления данных по календарю событий watchlist'а найдены, обрабатываем");
 
             #region Описываем форматирование столбцов
-            // One settings object is shared by every cell of the same kind. These eight objects
+            // One settings object is shared by every cell of the same kind. These nine objects
             // cover all 40 columns of every row.
             var scsDefault = new SheetColumnSettings();
             var scsDate = new SheetColumnSettings(EColumnFormattingType.Date, EColumnFormattingType.Center);
+            var scsTime = new SheetColumnSettings(EColumnFormattingType.Time, EColumnFormattingType.Center);
             var scsBase = new SheetColumnSettings(default(EColumnFormattingType));
             var scsFixed2 = new SheetColumnSettings(EColumnFormattingType.Numeric) { FixedNumericLength = 2 };
             var scsFixed0 = new SheetColumnSettings(EColumnFormattingType.AutoSize, EColumnFormattingType.Numeric) { FixedNumericLength = 0 };
@@ -176,16 +177,16 @@ namespace ZenteVex.Sheets
                 // of lifted arithmetic on double?.
                 double? couponRate = item.FlowCuponRate * 100;
                 double? flowReceivableAmount = null;
-                // A total payment amount is computed only for event ids 1, 4 and 5. It stays null,
+                // A total payment amount is computed only for event ids 1, 4 and 6. It stays null,
                 // and the cell stays empty, when the nominal is missing or zero or when neither
                 // volume is positive.
-                if (item.EventId is 1 or 4 or 5)
+                if (item.EventId is 1 or 4 or 6)
                 {
                     // The nominal must be above zero because it is used as the divisor for the
                     // bond count.
                     if (item.NominalPrice > 0)
                     {
-                        // Event 1 takes the per-bond coupon sum. Events 4 and 5 take the per-bond
+                        // Event 1 takes the per-bond coupon sum. Events 4 and 6 take the per-bond
                         // redemption.
                         var flowAmount = item.EventId == 1 ? item.FlowCuponSum : item.FlowRedemtion;
                         // The outstanding volume is preferred. The placed volume is used only when
@@ -227,7 +228,7 @@ namespace ZenteVex.Sheets
                     new Tuple<string, SheetColumnSettings>(item.NominalPrice?.ToString(), scsFixed2a),
                     new Tuple<string, SheetColumnSettings>(item.OffertDateOpen, scsDate),
                     new Tuple<string, SheetColumnSettings>(item.OffertDateClose, scsDate),
-                    new Tuple<string, SheetColumnSettings>(item.OffertNoticePeriod, scsDate),
+                    new Tuple<string, SheetColumnSettings>(item.OffertNoticePeriod, scsFixed0),
                     new Tuple<string, SheetColumnSettings>(item.OffertPrice?.ToString(), scsFixed2a),
                     new Tuple<string, SheetColumnSettings>(couponRate?.ToString(), scsFixed2a),
                     new Tuple<string, SheetColumnSettings>(item.FlowCuponSum?.ToString(), scsFixed2a),
@@ -240,8 +241,8 @@ namespace ZenteVex.Sheets
                     new Tuple<string, SheetColumnSettings>(item.Bookrunners, scsAutoDefault),
                     new Tuple<string, SheetColumnSettings>(item.PriceOfPrimaryPlacing?.ToString(), scsFixed2a),
                     new Tuple<string, SheetColumnSettings>(item.IncomeOfPrimaryPlacing?.ToString(), scsFixed2a),
-                    new Tuple<string, SheetColumnSettings>(item.BookOpeningTime, scsDate),
-                    new Tuple<string, SheetColumnSettings>(item.BookClosingTime, scsDate),
+                    new Tuple<string, SheetColumnSettings>(item.BookOpeningTime, scsTime),
+                    new Tuple<string, SheetColumnSettings>(item.BookClosingTime, scsTime),
                     new Tuple<string, SheetColumnSettings>(item.LowCouponGuidance?.ToString(), scsFixed2),
                     new Tuple<string, SheetColumnSettings>(item.HighCouponGuidance?.ToString(), scsFixed2),
                     new Tuple<string, SheetColumnSettings>(item.LowYieldGuidance?.ToString(), scsFixed2),

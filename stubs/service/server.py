@@ -516,7 +516,7 @@ class Service:
         return r
 
     def event_rows(self, e, lang):
-        """Calendar events of one issue: coupon 1, put 2, call 3, redemption 4, amortisation 5, placement 6,
+        """Calendar events of one issue: coupon 1, put 2, call 3, redemption 4, placement 5, amortisation 6,
         tap issue 10 and its order book 12, plus the issue's explicit `events` (any event type id)."""
         base, b = self.em_base(e, lang), self.bonds[e["id"]]
         common = dict(pick(base, EM_COMMON), emission_currency_id=base["currency_id"], bookrunners=base["agents"])
@@ -530,13 +530,13 @@ class Service:
                 add(1, f["date"], flow_cupon_rate=f["rate"] / 100, flow_cupon_sum=f["coupon"], flow_record_date=rec,
                     flow_actual_payment_date=ts(f["date"]) if f["date"] <= self.as_of else None)
             if f["red"] and f["date"] != b.mat:
-                add(5, f["date"], flow_redemtion=f["red"], flow_record_date=rec)
+                add(6, f["date"], flow_redemtion=f["red"], flow_record_date=rec)
         add(4, b.mat, flow_redemtion=b.flows[-1]["red"])
         for o in e.get("offerts", []):
             add(3 if o.get("type") == "call" else 2, o["date"], event_date2=ts(o.get("until_date")), offert_price=o.get("price"),
                 offert_type=o.get("option_type_id"), offert_type_name=L(o, "option_type", lang), offert_date_open=ts(o.get("date_open")),
-                offert_date_close=ts(o.get("date_close")), offert_notice_period=ts(o.get("date_open")), repurchased_amount=o.get("repurchased_amount"))
-        add(6, e.get("date_of_start_placing"), event_date2=ts(e.get("date_of_end_placing")), initial_placement_volume=e.get("placed_volume_new"))
+                offert_date_close=ts(o.get("date_close")), offert_notice_period=(pdate(o["date"]) - pdate(o["date_open"])).days if o.get("date_open") else None, repurchased_amount=o.get("repurchased_amount"))
+        add(5, e.get("date_of_start_placing"), event_date2=ts(e.get("date_of_end_placing")), initial_placement_volume=e.get("placed_volume_new"))
         for t in e.get("tap_issues", []):
             times = {"book_opening_time": ts_text(t.get("book_opening_time")), "book_closing_time": ts_text(t.get("book_closing_time"))}
             add(10, t["date"], emission_tap_issues_amount=t.get("amount") or t.get("issue_amount"), **times)
@@ -996,6 +996,18 @@ route("indexes", "group_items")(lambda c: [{"id": i["id"], "name": L(i, "name", 
                                            if i.get("group_id") in id_list(c.s(0))])
 route("indexes", "group_archive_values")(lambda c: index_values(c, [i for i, x in c.svc.indexes.items() if x.get("group_id") == c.int(2)],
                                                                 c.date(0), c.date(1), False))
+route("significant_cb_indexes", "groups")(lambda c: [{"id": g["id"], "name": L(g, "name", c.lang)} for g in c.svc.d.get("index_groups", [])])
+
+
+@route("significant_cb_indexes", "last_value")
+def r_cb_last_value(c):
+    """Latest value of each index of the groups given ("1,2"): {index_group_id, type_id, type, value, date}."""
+    gids, out = id_list(c.need(0)), []
+    for i in c.svc.indexes.values():
+        vals = sorted((v for v in c.svc.d.get("index_values", []) if v["index_id"] == i["id"]), key=lambda v: v["date"])
+        if i.get("group_id") in gids and vals:
+            out.append({"index_group_id": i["group_id"], "type_id": i["id"], "type": L(i, "name", c.lang), "value": vals[-1]["value"], "date": ts(vals[-1]["date"])})
+    return out
 
 
 # bond maps and benchmarks

@@ -80,9 +80,11 @@ namespace ZenteVex.Tests
         }
 
         [Fact]
-        public void ErrorNumber100202EndsTheSessionOnlyWhileSignedIn()
+        public void ErrorNumber100202EndsTheSessionOnlyWhileSignedInWithAMessageInTheLanguage()
         {
             new Pinger().Logout();
+            var before = Language.CurrentLanguage;
+            Language.SetCurrentLanguage(ELanguage.English);
 
             // SessionExpired shows a modal message box on this thread: TestSupport's timer answers it.
             var shown = TestSupport.AnswerMessageBoxes(() => RestTradingGroundsLoader.LoadGlobalOnlyData(out var response));
@@ -96,9 +98,14 @@ namespace ZenteVex.Tests
             Assert.Equal(100202, expired.Error.Number);
             Assert.False(ThisAddIn.IsAuthorized);
             Assert.Equal(0, ThisAddIn.UserContactId);
-            var popup = (LocalizationProvider.Translate("Notifications", "warning_caption", ELanguage.Russian),
-                         LocalizationProvider.Translate("Notifications", "session_expired", ELanguage.Russian));
-            Assert.Equal(new[] { popup }, shown);
+            Assert.Equal(new[] { ("Warning", "The session has expired due to inactivity. Re-authorization is required.") }, shown);
+
+            Language.SetCurrentLanguage(ELanguage.Russian);
+            ThisAddIn.IsAuthorized = true;
+            shown = TestSupport.AnswerMessageBoxes(() => RestTradingGroundsLoader.LoadGlobalOnlyData(out expired));
+            Language.SetCurrentLanguage(before);
+            Assert.Equal(new[] { (LocalizationProvider.Translate("Notifications", "warning_caption", ELanguage.Russian),
+                                  LocalizationProvider.Translate("Notifications", "session_expired", ELanguage.Russian)) }, shown);
         }
 
         private static Response SignInPaidUser()

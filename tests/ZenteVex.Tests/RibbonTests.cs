@@ -109,20 +109,20 @@ namespace ZenteVex.Tests
         }
 
         [Fact]
-        public void RatingAgenciesAreListedByIdWithExpertRaLastInEnglish()
+        public void RatingAgenciesAreListedByIdWithExpertRaLastInEnglishAndTheFourFirstInRussian()
         {
             AddIn.SignIn();
             AddIn.Click("buttonRatingAgencies");
             AddIn.WaitForSheet();
             StandInWorksheet sheet = AddIn.Sheet("GalnerelRatingAgencies&Scales");
-            Assert.Equal(new[] { 1202, 56707, 132465, 59095 }, Ids(sheet, "B"));
+            Assert.Equal(new[] { 1202, 20311, 56707, 132465, 59095 }, Ids(sheet, "B"));
             Assert.Equal("Expert RA", Column(sheet, "A").Last());
-            Assert.Equal(new[] { 1, 2, 5, 3, 4 }, Ids(sheet, "D"));
+            Assert.Equal(new[] { 1, 7, 2, 5, 3, 4 }, Ids(sheet, "D"));
 
             AddIn.SetLanguage(ELanguage.Russian);
             AddIn.Click("buttonRatingAgencies");
             AddIn.WaitForSheet();
-            Assert.Equal(new[] { 1202, 56707, 59095, 132465 }, Ids(AddIn.Sheet("GalnerelRatingAgencies&Scales"), "B"));
+            Assert.Equal(new[] { 1202, 56707, 59095, 132465, 20311 }, Ids(AddIn.Sheet("GalnerelRatingAgencies&Scales"), "B"));
         }
 
         [Fact]
@@ -218,10 +218,13 @@ namespace ZenteVex.Tests
         }
 
         [Fact]
-        public void AnUnknownTemplateGivesTheErrorMessageAndNoWorkbook()
+        public void AnUnknownTemplateGivesTheErrorMessageInTheLanguageAndNoWorkbook()
         {
             AddIn.SignIn();
             int books = AddIn.Excel.Workbooks.Count;
+            Assert.Equal(new[] { ("Error", "Failed to load the template") },
+                TestSupport.AnswerMessageBoxes(() => AddIn.Ribbon.OnButtonTemplateClick(new StandInRibbonControl("templatesUnknown"))));
+            AddIn.SetLanguage(ELanguage.Russian);
             Assert.Equal(new[] { ("Ошибка", "Не удалось загрузить шаблон") },
                 TestSupport.AnswerMessageBoxes(() => AddIn.Ribbon.OnButtonTemplateClick(new StandInRibbonControl("templatesUnknown"))));
             Assert.Equal(books, AddIn.Excel.Workbooks.Count);

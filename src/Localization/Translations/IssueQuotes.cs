@@ -38,6 +38,12 @@ namespace ZenteVex.Localization.Translations
             _translation["form_label_trading_ground"]           = "Биржа:";
             _translation["form_checkbox_trading_ground"]        = "Выбрать биржу";
             _translation["form_button_get_data"]                = "Получить данные";
+            _translation["form_period"]                         = "Период:";
+            _translation["form_identifier"]                     = "ISIN, CUSIP, гос.рег.номер:";
+            _translation["form_trading_ground_checkbox"]        = "Выбрать биржу";
+            _translation["form_trading_ground_label"]           = "Биржа:";
+            _translation["form_button"]                         = "Получить данные";
+            _translation["form_load_trading_ground_error"]      = "Не удалось получить список торговых площадок";
             _translation["support"]                             = "поддержка:";
             _translation["enter_identifier"]                    = "Введите идентификатор:";
             _translation["period"]                              = "Период:";
@@ -138,6 +144,12 @@ namespace ZenteVex.Localization.Translations
             _translation["form_label_trading_ground"]           = "Trading floor:";
             _translation["form_checkbox_trading_ground"]        = "Choose trading floor";
             _translation["form_button_get_data"]                = "Get the data";
+            _translation["form_period"]                         = "Period:";
+            _translation["form_identifier"]                     = "ISIN, CUSIP, state reg. number:";
+            _translation["form_trading_ground_checkbox"]        = "Choose trading floor";
+            _translation["form_trading_ground_label"]           = "Trading floor:";
+            _translation["form_button"]                         = "Get the data";
+            _translation["form_load_trading_ground_error"]      = "No trading floor list received";
             _translation["support"]                             = "support:";
             _translation["enter_identifier"]                    = "Enter the identifier:";
             _translation["period"]                              = "Period:";

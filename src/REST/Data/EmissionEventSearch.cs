@@ -155,9 +155,10 @@ namespace ZenteVex.REST.Data
             FlowActualPaymentDate = GetValueAsDateString(ref data, "flow_actual_payment_date");
             OffertDateOpen = GetValueAsDateString(ref data, "offert_date_open");
             OffertDateClose = GetValueAsDateString(ref data, "offert_date_close");
-            OffertNoticePeriod = GetValueAsDateString(ref data, "offert_notice_period");
-            BookOpeningTime = GetValueAsDateString(ref data, "book_opening_time");
-            BookClosingTime = GetValueAsDateString(ref data, "book_closing_time");
+            // The notice period is a number of days; the book times are times of day.
+            OffertNoticePeriod = GetValueAsString(ref data, "offert_notice_period");
+            BookOpeningTime = Libs.Utils.TryConvertUnixTimeStampToDateTimeAndFormat(GetValueAsString(ref data, "book_opening_time"), out string openingTime, "HH:mm") ? openingTime : string.Empty;
+            BookClosingTime = Libs.Utils.TryConvertUnixTimeStampToDateTimeAndFormat(GetValueAsString(ref data, "book_closing_time"), out string closingTime, "HH:mm") ? closingTime : string.Empty;
             LowCouponGuidance = GetValueAsDoubleOrNull(ref data, "low_coupon_guidance");
             HighCouponGuidance = GetValueAsDoubleOrNull(ref data, "high_coupon_guidance");
             LowYieldGuidance = GetValueAsDoubleOrNull(ref data, "low_yield_guidance");
