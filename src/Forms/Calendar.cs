@@ -32,8 +32,8 @@ namespace ZenteVex.Forms
         /// </summary>
         private static readonly (string Key, string Group, int Id)[] Events =
         {
-            ("form_coupon_payment", null, 1), ("form_option", null, 13), ("form_placement", null, 6), ("form_auction", null, 7),
-            ("form_redemption", null, 4), ("form_early_redemption", null, 14), ("form_reopening", null, 10), ("form_amortisation", null, 5),
+            ("form_coupon_payment", null, 1), ("form_option", null, 13), ("form_placement", null, 5), ("form_auction", null, 7),
+            ("form_redemption", null, 4), ("form_early_redemption", null, 14), ("form_reopening", null, 10), ("form_amortisation", null, 6),
             ("form_placement_date", null, 15), ("form_order_book", null, 8), ("form_trading_suspended", null, 9),
             ("form_tap_issues_order_book", null, 12), ("form_placement_reopening", "form_placement_reopening_group", 16),
             ("form_option_put", "form_option_group", 2), ("form_option_call", "form_option_group", 3),

@@ -23,7 +23,7 @@ namespace ZenteVex.Tests
             AddIn.SetLanguage(ELanguage.English);
         }
 
-        private static string Update(string key) => LocalizationProvider.Translate("AddInUpdate", key, ELanguage.Russian);
+        private static string Update(string key) => LocalizationProvider.Translate("AddInUpdate", key);
 
         private static Forms.About About()
         {
@@ -95,7 +95,7 @@ namespace ZenteVex.Tests
                 Assert.Contains("Add-in 1.40.0.0 stand-in installer (English)", File.ReadAllText(installer));
 
                 AddIn.SetLanguage(ELanguage.Russian); // the version file names a Russian archive that is not there
-                Assert.Equal(new[] { question, Update("error_zip_text") }, Texts(about.CheckUpdates, DialogResult.Yes));
+                Assert.Equal(new[] { Update("available_update_text"), Update("error_zip_text") }, Texts(about.CheckUpdates, DialogResult.Yes));
                 Assert.Equal(1, AddIn.Opened().Count - opened);
             }
             finally

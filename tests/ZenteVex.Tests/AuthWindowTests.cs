@@ -26,7 +26,7 @@ namespace ZenteVex.Tests
             General.SaveSettings(new SettingsData(General.Settings) { IsSaveAuth = false, UserLogin = "", UserPassword = "" });
         }
 
-        private static string Notification(string key) => LocalizationProvider.Translate("Notifications", key, ELanguage.Russian);
+        private static string Notification(string key) => LocalizationProvider.Translate("Notifications", key);
 
         private static List<string> Texts(Action action) => TestSupport.AnswerMessageBoxes(action).Select(m => m.Text).ToList();
 

@@ -61,25 +61,25 @@ namespace ZenteVex.Tests
             AddIn.SignIn();
             var form = new Forms.Calendar();
             form.ShowLists();
-            Assert.Equal(new[] { ("Календарь событий", "Пожалуйста, укажите событие") }, TestSupport.AnswerMessageBoxes(form.GetData));
+            Assert.Equal(new[] { ("Bond calendar", "Choose the action, please") }, TestSupport.AnswerMessageBoxes(form.GetData));
 
             form = CouponsAndPuts();
             form.DateEnd.Text = "12/31/2023";
-            Assert.Equal(new[] { ("Предупреждение", "Некорректная дата") }, TestSupport.AnswerMessageBoxes(form.GetData));
+            Assert.Equal(new[] { ("Warning", "Incorrect date") }, TestSupport.AnswerMessageBoxes(form.GetData));
             form.DateEnd.Text = "06/30/2025";
-            Assert.Equal(new[] { ("Календарь событий", "Пожалуйста, укажите страну либо организацию") }, TestSupport.AnswerMessageBoxes(form.GetData));
+            Assert.Equal(new[] { ("Bond calendar", "Choose the country or the company, please") }, TestSupport.AnswerMessageBoxes(form.GetData));
             form.Choice.Regions.SelectedIndex = -1;
-            Assert.Equal(new[] { ("Календарь событий", "Пожалуйста, укажите регион") }, TestSupport.AnswerMessageBoxes(form.GetData));
+            Assert.Equal(new[] { ("Bond calendar", "Choose the region, please") }, TestSupport.AnswerMessageBoxes(form.GetData));
 
             form.IssuerName.Text = "Se";
-            Assert.Equal(new[] { ("Календарь событий", "Введите не менее трех символов") }, TestSupport.AnswerMessageBoxes(form.FindIssuer));
+            Assert.Equal(new[] { ("Bond calendar", "Please type at least three characters") }, TestSupport.AnswerMessageBoxes(form.FindIssuer));
             form.IssuerName.Text = "Nobody Ltd";
-            Assert.Equal(new[] { ("Календарь событий", "Не найдены эмитенты по запросу") }, TestSupport.AnswerMessageBoxes(form.FindIssuer));
-            Assert.Equal(new[] { ("Календарь событий", "Пожалуйста, укажите страну либо организацию") }, TestSupport.AnswerMessageBoxes(form.GetData));
+            Assert.Equal(new[] { ("Bond calendar", "Issuer not found !") }, TestSupport.AnswerMessageBoxes(form.FindIssuer));
+            Assert.Equal(new[] { ("Bond calendar", "Choose the country or the company, please") }, TestSupport.AnswerMessageBoxes(form.GetData));
 
             form.IssuerName.Text = "Minsk";
             form.FindIssuer();
-            Assert.Equal(new[] { ("Предупреждение", "По вашему запросу ничего не найдено.") }, TestSupport.AnswerMessageBoxes(form.GetData));
+            Assert.Equal(new[] { ("Warning", "No matches were found for your query.") }, TestSupport.AnswerMessageBoxes(form.GetData));
         }
     }
 }

@@ -54,13 +54,13 @@ namespace ZenteVex.Tests
             AddIn.SignIn();
             var form = new Forms.NewIssues();
             form.ShowLists();
-            Assert.Equal(new[] { ("Новые выпуски", "Пожалуйста, укажите регион") }, TestSupport.AnswerMessageBoxes(form.GetData));
+            Assert.Equal(new[] { ("New issues", "Choose the region, please") }, TestSupport.AnswerMessageBoxes(form.GetData));
 
             form = EasternEurope();
-            Assert.Equal(new[] { ("Новые выпуски", "Пожалуйста, укажите страну") }, TestSupport.AnswerMessageBoxes(form.GetData));
+            Assert.Equal(new[] { ("New issues", "Choose the country, please") }, TestSupport.AnswerMessageBoxes(form.GetData));
 
             form.Choice.Countries.SetItemChecked(0, true);
-            Assert.Equal(new[] { ("Предупреждение", "По вашему запросу ничего не найдено.") }, TestSupport.AnswerMessageBoxes(form.GetData));
+            Assert.Equal(new[] { ("Warning", "No matches were found for your query.") }, TestSupport.AnswerMessageBoxes(form.GetData));
         }
     }
 }

@@ -51,7 +51,7 @@ namespace ZenteVex.Tests
             new REST.Includes.Pinger().Logout();
             var form = new Forms.SavedQuery();
             var shown = TestSupport.AnswerMessageBoxes(form.ShowQueries);
-            Assert.Equal(new[] { ("Сохраненные запросы", "Не удалось получить список сохраненных запросов") }, shown);
+            Assert.Equal(new[] { ("Saved queries", "No saved query list received") }, shown);
             Assert.Empty(form.Queries.Items);
             Assert.False(form.ButtonGetData.Enabled);
         }

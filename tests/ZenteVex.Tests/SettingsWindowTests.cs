@@ -50,7 +50,7 @@ namespace ZenteVex.Tests
 
         private static string Check(Forms.Settings form) => TestSupport.AnswerMessageBoxes(form.CheckConnection).Single().Text;
 
-        private static string Status(string key) => LocalizationProvider.Translate("Settings", key, ELanguage.Russian);
+        private static string Status(string key) => LocalizationProvider.Translate("Settings", key);
 
         private static Forms.Settings UserProxy(string httpPassword, int socksPort, EProxySocksType socksType)
         {
