@@ -1077,7 +1077,14 @@ def r_stock_item(c):
     return [r]
 
 
-route("stocks", "stock_tradings")(lambda c: c.svc.stock_rows(stock_arg(c, 0), None, c.lang, c.date(1), c.date(2)))
+@route("stocks", "stock_tradings")
+def r_stock_tradings(c):
+    """The data is a snapshot as of meta.as_of: a period ending on the real today is read as one ending on as_of."""
+    d1, d2 = c.date(1), c.date(2)
+    shift = d2 - c.svc.as_of if d2 == dt.date.today() else dt.timedelta(0)
+    return c.svc.stock_rows(stock_arg(c, 0), None, c.lang, d1 - shift, d2 - shift)
+
+
 route("stocks", "trading_grounds_white_list_priority")(lambda c: [{"trading_ground_id": g["id"], "priority": g.get("priority")}
                                                                   for g in [c.svc.trading_grounds.get(c.int(0))] if g])
 
