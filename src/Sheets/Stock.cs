@@ -563,7 +563,7 @@ namespace ZenteVex.Sheets
             xAxis.TickLabels.Font.Color = (int)(System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.FromArgb(0x00, 0x00, 0x00)));
 
             // Data
-            _myDispatcher.Invoke(() =>
+            _myDispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Send, new Action(() =>
             {
                 // Series creation runs synchronously on the dispatcher saved in Process, so the
                 // background thread waits here until the series exists. The styling above runs on
@@ -576,7 +576,7 @@ namespace ZenteVex.Sheets
                 series.MarkerStyle = XlMarkerStyle.xlMarkerStyleCircle;
                 series.Format.Line.ForeColor.RGB = 9109504;
                 series.Format.Line.Weight = 2.25f;
-            });
+            }));
 
             Logger.Instance.Debug($"Успешно построили график по торгам акции \"{tradingGroundName}\"");
         }
