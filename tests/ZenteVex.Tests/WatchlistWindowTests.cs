@@ -93,7 +93,7 @@ namespace ZenteVex.Tests
             Assert.Equal(new object[] { "RU000XT26901", "RU000XT10025", "XS000XT10034" }, Column(sheet, 3, 28, 30));
             var chart = (StandInChart)((StandInChartObject)sheet.ChartObjects("watchlistBondMap")).Chart;
             Assert.Equal("Карта эмиссий по вашему WatchList", chart.ChartTitle.Text);
-            Assert.NotEmpty(chart.SeriesItems.Cast<StandInSeries>());
+            Assert.Equal(new[] { "RUB", "RUB", "USD" }, chart.SeriesItems.Cast<StandInSeries>().Select(c => (string)c.Name));
         }
 
         [Fact]
