@@ -138,7 +138,11 @@ namespace ZenteVex.Host
             if (menu)
                 button.Click += (s, e) => MenuFrom(XElement.Parse(Get(control, "getContent") as string ?? "<menu/>")).Show(button, 0, button.Height);
             else
-                button.Click += (s, e) => Get(control, "onAction");
+            {
+                // A window the add-in hides (session expiry) ends its ShowDialog, but Mono leaves
+                // the owner disabled, as it re-enables it only when the window is closed.
+                button.Click += (s, e) => { Get(control, "onAction"); Enabled = true; };
+            }
             return button;
         }
 
