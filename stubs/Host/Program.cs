@@ -22,6 +22,7 @@ namespace ZenteVex.Host
         {
             Opener.StandIn.ShellOpen.Install();
             Wpf.StandIn.DispatcherInvoke.Install();
+            SendKeysToExcel.Install();
             Application.EnableVisualStyles();
             var host = new AddInHost();
             host.Application.Workbooks.Add();
