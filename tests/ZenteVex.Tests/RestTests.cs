@@ -18,7 +18,7 @@ namespace ZenteVex.Tests
     // command does (bash stubs/service/start.sh tests/data/paid-user.json).
     public class RestTests
     {
-        private static readonly string Repo = FindRepo();
+        private static readonly string Repo = AddIn.Root;
         private static readonly string RequestLog = Path.Combine(Environment.GetEnvironmentVariable("STATE_DIR") ?? "/var/lib/addin-service-stand-in", "requests.log");
         private static readonly JObject PaidUser = (JObject)JObject.Parse(File.ReadAllText(Path.Combine(Repo, "tests/data/paid-user.json")))["users"][0];
         private static readonly JObject Shipped = JObject.Parse(File.ReadAllText(Path.Combine(Repo, "stubs/service/data.json")));
@@ -128,14 +128,6 @@ namespace ZenteVex.Tests
                 return new StreamReader(stream).ReadToEnd().Split('\n').Where(l => l.Trim().Length > 0)
                     .Select(JObject.Parse).Where(r => r["path"] != null).ToList();
             }
-        }
-
-        private static string FindRepo()
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "tests/data/paid-user.json")))
-                dir = dir.Parent;
-            return dir.FullName;
         }
     }
 }
