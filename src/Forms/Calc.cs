@@ -108,7 +108,10 @@ namespace ZenteVex.Forms
             string id = found.Id.ToString(), value = textValue.Text.Trim(), dateMysql = date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             List<BondByCalc> result;
             if (radioPrice.Checked)
+            {
                 result = RestBondCalcLoader.LoadBondByRelCleanPriceData(id, value, dateMysql, out response);
+                if (result == null) { Notify("no_matches"); return; }
+            }
             else if (radioToMaturity.Checked)
             {
                 result = RestBondCalcLoader.LoadBondByYeldToMaturityEffData(id, value, dateMysql, out response);

@@ -36,6 +36,7 @@ namespace ZenteVex.Sheets
             // matching the ninth and eighth entries of ArraySheetTitlesKeys.
             _chartColumnDataX = "I";
             _chartColumnDataY = "H";
+            _chartColumnComments = "A";
             _chartSeriesName = Localization.LocalizationProvider.Translate(Name, "maturity");
 
             // Fire-and-forget: Process returns at once, and any exception inside the task is not

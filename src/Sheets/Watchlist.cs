@@ -683,7 +683,7 @@ namespace ZenteVex.Sheets
 						var name = bond.EmitentName + ", " + bond.NumberOfEmission;
 						// tradingsIndicativeYield holds YieldBid times 100 and deltaYield holds
 						// YieldAsk times 100; they feed the yield_bid and yield_ask columns, so
-						// 0.09 becomes 9.
+						// 0.09 becomes 9 (YieldLast is written times 100 as well).
 						var tradingsIndicativeYield = bond.YieldBid == null ? (double?)null : bond.YieldBid * 100;
 						var deltaYield = bond.YieldAsk == null ? (double?)null : bond.YieldAsk * 100;
 
@@ -714,7 +714,7 @@ namespace ZenteVex.Sheets
 							new Tuple<string, SheetColumnSettings>(bond.Ask==null?(string) null : bond.Ask.ToString(), _settings5),
 							new Tuple<string, SheetColumnSettings>(deltaYield==null?(string) null : deltaYield.ToString(), _settings5),
 							new Tuple<string, SheetColumnSettings>(bond.Last==null?(string) null : bond.Last.ToString(), _settings5),
-							new Tuple<string, SheetColumnSettings>(bond.YieldLast==null?(string) null : bond.YieldLast.ToString(), _settings5),
+							new Tuple<string, SheetColumnSettings>(bond.YieldLast==null?(string) null : (bond.YieldLast * 100).ToString(), _settings5),
 							new Tuple<string, SheetColumnSettings>(null, _settings5),
 							new Tuple<string, SheetColumnSettings>(null, _settings5),
 							new Tuple<string, SheetColumnSettings>(null, _settings5),

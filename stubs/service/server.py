@@ -1255,9 +1255,10 @@ def r_wl_indexes(c):
 
 @route("fin_reports", "nomenclature")
 def r_nomenclature(c):
-    ids = [i for i in id_list(c.s(0)) if i]
-    return [dict(pick(n, "id report_id"), order=n.get("order", i), pid=n.get("pid", 0), code=n.get("code", ""), name=L(n, "name", c.lang))
-            for i, n in enumerate(c.svc.d.get("nomenclature", []), 1) if not ids or n["report_id"] in ids]
+    ids, rows = [i for i in id_list(c.s(0)) if i], c.svc.d.get("nomenclature", [])
+    # numbered from the last row up: the add-in sorts the rows by `order` descending
+    return [dict(pick(n, "id report_id"), order=n.get("order", len(rows) - i), pid=n.get("pid", 0), code=n.get("code", ""), name=L(n, "name", c.lang))
+            for i, n in enumerate(rows) if not ids or n["report_id"] in ids]
 
 
 def fin_report(c, method):

@@ -62,6 +62,7 @@ namespace ZenteVex.Tests
             var window = Window();
             window.rbMyBondMap.Checked = true;
             Assert.Equal("Мои рублевые бумаги", ((BondMapsItem)window.cbMyBondMap.SelectedItem).Name);
+            window.chShowLabels.Checked = true;
 
             Assert.Empty(TestSupport.AnswerMessageBoxes(window.GetData));
             AddIn.WaitForSheet();
@@ -73,6 +74,9 @@ namespace ZenteVex.Tests
             var chart = Chart(sheet, "bondUserMap");
             Assert.Equal("Мои рублевые бумаги", chart.ChartTitle.Text);
             Assert.Contains("'GalnerelUserMap'!$I$26:$I$27,'GalnerelUserMap'!$H$26:$H$27", chart.SeriesItems.Item(1).Formula);
+            // each point labelled with its bond's name (column A)
+            Assert.Equal(new[] { Cell(sheet, 26, 1), Cell(sheet, 27, 1) }, new[] { 1, 2 }.Select(i => (object)chart.SeriesItems.Item(1).Points(i).DataLabel.Text));
+            Assert.Equal("ОФЗ 26901", Cell(sheet, 26, 1));
         }
 
         [Fact]

@@ -86,7 +86,14 @@ namespace ZenteVex.Tests
             Run("RU000XT26901", "01.06.2029", toOffer: false);
             Run("RU000XT26901", "30.02.2024", toOffer: false);
             Run("XX0000NOBOND", "06.05.2024", toOffer: false);
-            Assert.Equal(new[] { "error_to_offert_eff", "error_to_maturity_eff", "warning_incorrect_date", "emission_not_found" }
+            // from price with the price left empty: the service finds nothing, the window stays open
+            _window.radioPrice.Checked = true;
+            _window.textIdentifier.Text = "RU000XT10025";
+            _window.textDate.Text = "06.05.2024";
+            _window.textValue.Text = "";
+            shown.AddRange(TestSupport.AnswerMessageBoxes(_window.GetData));
+            Assert.Equal(System.Windows.Forms.DialogResult.None, _window.DialogResult);
+            Assert.Equal(new[] { "error_to_offert_eff", "error_to_maturity_eff", "warning_incorrect_date", "emission_not_found", "no_matches" }
                 .Select(key => (Notification("warning_caption"), Notification(key))), shown);
         }
     }

@@ -59,6 +59,11 @@ namespace ZenteVex.Tests
             Assert.Equal(842100000.0, Value(sheet, 1, "Итого внеоборотных активов", 4));
             Assert.Equal(1142500000.0, Value(sheet, 1, "БАЛАНС", 5));
             Assert.Equal(1311500000.0, Value(sheet, 7, "Выручка", 11));
+            // each section reads in the statement's own order
+            int Row(int column, string name) => Enumerable.Range(1, sheet.UsedRange.Rows.Count).First(r => (string)sheet.Cells[r, column].Value2 == name);
+            var rows = new[] { Row(1, "АКТИВ"), Row(1, "Итого оборотных активов"), Row(1, "ПАССИВ"), Row(1, "Краткосрочные обязательства") };
+            Assert.Equal(rows.OrderBy(r => r), rows);
+            Assert.True(Row(7, "Выручка") < Row(7, "Чистая прибыль"));
 
             window.rbByCode.Checked = true;
             Find(window, "RU000XT10025");

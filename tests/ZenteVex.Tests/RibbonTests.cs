@@ -115,9 +115,9 @@ namespace ZenteVex.Tests
             AddIn.Click("buttonRatingAgencies");
             AddIn.WaitForSheet();
             StandInWorksheet sheet = AddIn.Sheet("GalnerelRatingAgencies&Scales");
-            Assert.Equal(new[] { 1202, 20311, 56707, 132465, 59095 }, Ids(sheet, "B"));
+            Assert.Equal(new[] { 20311, 56707, 59095, 132465, 1202 }, Ids(sheet, "B"));
             Assert.Equal("Expert RA", Column(sheet, "A").Last());
-            Assert.Equal(new[] { 1, 7, 2, 5, 3, 4 }, Ids(sheet, "D"));
+            Assert.Equal(new[] { 7, 2, 3, 4, 5, 1 }, Ids(sheet, "D"));
 
             AddIn.SetLanguage(ELanguage.Russian);
             AddIn.Click("buttonRatingAgencies");

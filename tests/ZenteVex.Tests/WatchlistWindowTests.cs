@@ -61,6 +61,8 @@ namespace ZenteVex.Tests
             Assert.Equal(new object[] { "XS000XT10034", "XS000XT10034", "RU000XT26901", "RU000XT10025", "RU000XT10025", "RU000XT10025", null },
                 Column(sheet, 8, 7, 13));
             Assert.Equal(new object[] { "Франкфуртская ФБ", "Северный Банк" }, Column(sheet, 17, 7, 8));
+            // the participant's bid, ask and last yields all in percent
+            Assert.Equal(new[] { 6.9695, 6.6649, 6.8305 }, new[] { 20, 22, 24 }.Select(c => Math.Round(Convert.ToDouble((object)sheet.Cells[8, c].Value2, System.Globalization.CultureInfo.InvariantCulture), 4)));
         }
 
         [Fact]
