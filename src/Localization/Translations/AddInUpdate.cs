@@ -56,8 +56,8 @@ namespace ZenteVex.Localization.Translations
             _translation["after_update_text"] = "Updating will be applied after closing all Excel's windows";
             _translation["error_update_text"] = "Can't download updating";
             _translation["need_update_title"] = "ZenteVex Updating";
-            _translation["error_no_installator_text"] = "Не найден файл установочника с обновлением";
-            _translation["error_zip_text"] = "Архив с обновлением отсутствует или поврежден";
+            _translation["error_no_installator_text"] = "Update installer file is not found";
+            _translation["error_zip_text"] = "Update archive is missing or damaged";
             _translation["error_title"] = "Error";
             _translation["no_updates"] = "Updates are not found";
         }
