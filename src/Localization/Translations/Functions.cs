@@ -1607,7 +1607,7 @@ namespace ZenteVex.Localization.Translations
       _translation["GalnerelLastYTM_BondID_description"] = BOND_ID_REQUIRED_EN;
       _translation["GalnerelLastYTM_Date_description"] = DATE_OF_TRADING_REQUIRED_EN;
       _translation["GalnerelLastYTM_TradingFloorId_description"] = TRADING_FLOOR_ID_OPTIONAL_EN;
-      _translation["GalnerelLastYTP_description"] = "Returns yield to maturity by last price in percentage per annum";
+      _translation["GalnerelLastYTP_description"] = "Returns yield to put/call-option by last price in percentage per annum";
       _translation["GalnerelLastYTP_BondID_description"] = BOND_ID_REQUIRED_EN;
       _translation["GalnerelLastYTP_Date_description"] = DATE_OF_TRADING_REQUIRED_EN;
       _translation["GalnerelLastYTP_TradingFloorId_description"] = TRADING_FLOOR_ID_OPTIONAL_EN;
