@@ -108,7 +108,7 @@ namespace ZenteVex.Localization.Translations
             _translation["auth_button_screentip"] = "Авторизация";
             _translation["bond_maps_button_screentip"] = "Карты рынка";
             _translation["settings_button_screentip"] = "Настройки";
-            _translation["about_button_screentip"] = "О программме";
+            _translation["about_button_screentip"] = "О программе";
             _translation["stock_button_screentip"] = "Информация по акции";
             _translation["saved_query_button_screentip"] = "Сохраненные запросы";
             _translation["new_issues_button_screentip"] = "Новые выпуски";
