@@ -226,7 +226,7 @@ namespace ZenteVex.Localization.Translations
             _translation["form_label_period_from"] = "from";
             _translation["form_label_period_to"] = "to";
 
-            _translation["form_label_emissions_description"] = "ssues will be grouped by currency";
+            _translation["form_label_emissions_description"] = "Issues will be grouped by currency";
 
             _translation["form_check_box_remove_outliers"] = "Remove outliers";
             _translation["form_check_box_show_labels"] = "Show bond names on the chart";
