@@ -32,7 +32,7 @@ namespace ZenteVex.REST.Data
             Id = GetValueAsInt(ref data, "emission_id");
             StatusId = GetValueAsInt(ref data, "status_id");
             StateRegNumber = GetValueAsString(ref data, "state_reg_number");
-            ISINCode = GetValueAsDateString(ref data, "isin_code");
+            ISINCode = GetValueAsString(ref data, "isin_code");
             ISINCode144a = GetValueAsString(ref data, "isin_code_144a");
             CupisRegs = GetValueAsString(ref data, "cusip_regs");
             Cupis144a = GetValueAsString(ref data, "cusip_144a");
