@@ -123,13 +123,27 @@ namespace ZenteVex.REST.Data
         /// <returns></returns>
         public static string[] GetFieldsForRequest()
         {
-            // Only id and date are requested, while the constructor reads eighteen keys; the other
-            // sixteen properties receive whatever the base helpers return for a key that is not in
-            // the record.
+            // The constructor reads eighteen keys, and each of them is requested here.
             return new string[]
             {
                 "id",
-                "date"
+                "date",
+                "book_opening_date",
+                "book_closing_date",
+                "book_opening_time",
+                "book_closing_time",
+                "placement_type_name",
+                "placement_status_name",
+                "issue_amount",
+                "bids",
+                "amount",
+                "settlement_duration",
+                "cutoff_price",
+                "cutoff_yield",
+                "price",
+                "yield",
+                "isin_code",
+                "info"
             };
         }
 
