@@ -41,7 +41,7 @@ namespace ZenteVex.REST.Data
 			if (data == null || !data.TryGetValue(key, out var value))
 				return string.Empty;
 
-			return value.ToString();
+			return value?.ToString() ?? string.Empty;
 		}
 
 
@@ -97,7 +97,7 @@ namespace ZenteVex.REST.Data
 			if (data == null || !data.TryGetValue(key, out var value))
 				return 0;
 
-			if (!int.TryParse(value.ToString(), out var newValue))
+			if (!int.TryParse(value?.ToString(), out var newValue))
 				return 0;
 
 			return newValue;
@@ -117,7 +117,7 @@ namespace ZenteVex.REST.Data
 
 		protected static int? GetValueAsIntOrNull(ref Dictionary<string, object> data, string key)
 		{
-			if (data != null && data.TryGetValue(key, out var value) && int.TryParse(value.ToString(), out var newValue))
+			if (data != null && data.TryGetValue(key, out var value) && int.TryParse(value?.ToString(), out var newValue))
 				return newValue;
 
 			return null;
@@ -143,7 +143,7 @@ namespace ZenteVex.REST.Data
 			if (data == null || !data.TryGetValue(key, out var value))
 				return 0;
 
-			if (!Utils.TryConvertToDouble(value.ToString(), out double newValue))
+			if (!Utils.TryConvertToDouble(value?.ToString(), out double newValue))
 				return 0;
 
 			return newValue;
@@ -159,7 +159,7 @@ namespace ZenteVex.REST.Data
 
 		protected static double? GetValueAsDoubleOrNull(ref Dictionary<string, object> data, string key)
 		{
-			if (data != null && data.TryGetValue(key, out var value) && Utils.TryConvertToDouble(value.ToString(), out double newValue))
+			if (data != null && data.TryGetValue(key, out var value) && Utils.TryConvertToDouble(value?.ToString(), out double newValue))
 				return newValue;
 
 			return null;
@@ -181,7 +181,7 @@ namespace ZenteVex.REST.Data
 			if (data == null || !data.TryGetValue(key, out var value))
 				return false;
 
-			if (!bool.TryParse(value.ToString(), out var newValue))
+			if (!bool.TryParse(value?.ToString(), out var newValue))
 				return false;
 
 			return newValue;
@@ -203,7 +203,7 @@ namespace ZenteVex.REST.Data
 
 		protected static bool? GetValueAsBoolOrNull(ref Dictionary<string, object> data, string key)
 		{
-			if (data != null && data.TryGetValue(key, out var value) && bool.TryParse(value.ToString(), out var newValue))
+			if (data != null && data.TryGetValue(key, out var value) && bool.TryParse(value?.ToString(), out var newValue))
 				return newValue;
 
 			return null;
