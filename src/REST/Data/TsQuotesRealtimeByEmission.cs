@@ -44,12 +44,11 @@ namespace ZenteVex.REST.Data
             //Если пришло время в формате Unix преобразуем в строку без секунд
             DateTime convertedQuotationDateTime;
             // When the helper can read the value as a Unix timestamp, the converted time replaces
-            // the raw text, and the last three characters of its current-culture string are cut,
-            // e.g. "05.03.2021 14:30:00" becomes "05.03.2021 14:30".
+            // the raw text, formatted with the current culture's short date and short time patterns,
+            // e.g. "05.03.2021 14:30".
             if (Utils.TryConvertUnixTimeStampToDateTime(QuotationDateTime, out convertedQuotationDateTime))
             {
-                var s = convertedQuotationDateTime.ToString();
-                QuotationDateTime = s.Substring(0, s.Length - 3);
+                QuotationDateTime = convertedQuotationDateTime.ToString("g");
             }
 
             // These assignments come after the conversion, so the inherited Date gets the
