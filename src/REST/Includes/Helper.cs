@@ -24,7 +24,7 @@ namespace ZenteVex.REST.Includes
         public string Download(string url)
         {
             var doc = RequestByUrl(url, false, null, null, null, null);
-            return doc.ToString();
+            return doc != null ? doc.ToString() : null;
         }
 
         public void DownloadToFile(string url, string path)
