@@ -285,6 +285,7 @@ namespace ZenteVex.REST.Includes
             {
                 Logger.Instance.Error("Настройки прокси заданы неверно", "User proxy settings");
             }
+            request.Proxy = null;
             return false;
         }
 
@@ -528,6 +529,10 @@ namespace ZenteVex.REST.Includes
                     var key = keyValue[0];
                     var value = keyValue[1];
                     systemProxySettings.Add(key, value);
+                }
+                else if (keyValue.Length == 1 && keyValue[0] != string.Empty)
+                {
+                    systemProxySettings["http"] = keyValue[0];
                 }
             }
             return systemProxySettings;
