@@ -271,20 +271,23 @@ namespace ZenteVex.REST.Includes
         {
             var requestUrl = GetRequestUrl(methodParent, methodName, urlParameters, urlSections);
 
-            var response = RequestByUrl(requestUrl, isPost, requestParams, multipartContent, body, request);
-
-            // RequestByUrl returns null on any failure, including HTTP errors other than 401 and
-            // 403. The caller then gets an empty string, which the parsers turn into a default
-            // result with an empty body.
-            if (response != null)
+            lock (_lock)
             {
-                var responseContent = response.ToString();
-                // The reply text is read into a string before None is called on the response.
-                response.None();
-                return responseContent;
-            }
+                var response = RequestByUrl(requestUrl, isPost, requestParams, multipartContent, body, request);
 
-            return string.Empty;
+                // RequestByUrl returns null on any failure, including HTTP errors other than 401 and
+                // 403. The caller then gets an empty string, which the parsers turn into a default
+                // result with an empty body.
+                if (response != null)
+                {
+                    var responseContent = response.ToString();
+                    // The reply text is read into a string before None is called on the response.
+                    response.None();
+                    return responseContent;
+                }
+
+                return string.Empty;
+            }
         }
 
         /// <summary>
