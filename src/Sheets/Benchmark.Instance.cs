@@ -319,7 +319,7 @@ namespace ZenteVex.Sheets
 
             // Drawing needs both a chart object and at least one value; otherwise the method only
             // logs and returns.
-            if (_chart == null || listBenchmarkValuesData.Count == 0)
+            if (_chart == null || listBenchmarkValuesData == null || listBenchmarkValuesData.Count == 0)
             {
                 //ничего не делаем
                 Logger.Instance.Debug("График пуст или отсутствуют данные");
