@@ -148,7 +148,7 @@ namespace ZenteVex.Sheets
 			SetFormattingForColumns(ColumnFormattingType.Numeric, columnsNumericFormattingLetters);
 			SetFormattingForColumnsWithParameters(ColumnFormattingType.FixedNumericLength, columnsWithFixedNumericLengthAndRoundMethodLetter);
 
-			if (listOfBenchmarkItems.Count > 0)
+			if ((listOfBenchmarkItems != null) && (listOfBenchmarkItems.Count > 0))
 			{
 				Logger.Instance.Debug("Данные для обновления бенчмарка найдены, обрабатываем");
 				PaginationInitialize(listOfBenchmarkItems.Count, 26, 1, fields.Count + 1, 100);
