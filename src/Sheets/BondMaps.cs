@@ -98,7 +98,7 @@ namespace ZenteVex.Sheets
 			SetFormattingForColumnsWithParameters(ColumnFormattingType.FixedNumericLength, columnsWithFixedNumericLengthAndRoundMethodLetter);
 			SetFormattingForColumnsWithParameters(ColumnFormattingType.MinimumNumericLength, columnsWithMinimumNumericLengthLetter);
 			
-			if (listOfBondmapEmissionsItems.Count > 0)
+			if ((listOfBondmapEmissionsItems != null) && (listOfBondmapEmissionsItems.Count > 0))
 			{
 				Logger.Instance.Debug("Данные для обновления карт рынка найдены, обрабатываем");
 				PaginationInitialize(listOfBondmapEmissionsItems.Count, 26, 1, fields.Count + 1, 100);
