@@ -132,7 +132,7 @@ namespace ZenteVex.Sheets
             SetFormattingForColumnsWithParameters(ColumnFormattingType.FixedNumericLength, listFixedNumericLength);
             SetFormattingForColumnsWithParameters(ColumnFormattingType.MinimumNumericLength, listMinimumNumericLength);
 
-            if (listOfBondmapEmissionsItems.Count > 0)
+            if (listOfBondmapEmissionsItems != null && listOfBondmapEmissionsItems.Count > 0)
             {
                 Logger.Instance.Debug("Данные для обновления карт рынка найдены, обрабатываем");
                 PaginationInitialize(listOfBondmapEmissionsItems.Count, 26, 1, fields.Count + 1);
