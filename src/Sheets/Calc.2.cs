@@ -60,7 +60,12 @@ namespace ZenteVex.Sheets
             this.FillEmissionData(emissionData);
 
             // весь блок вывода результатов отдадим в отдельный поток для вывода данных
-            Task.Run(() => ProcessCalcTask(listOfBondcalcByRelCleanPriceItem));
+            Task.Run(() => ProcessCalcTask(listOfBondcalcByRelCleanPriceItem))
+                .ContinueWith(t =>
+                {
+                    Logger.Instance.Debug("Ошибка при выводе данных по калькулятору: " + t.Exception);
+                    this.PrepareSheetAfterLoading();
+                }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
