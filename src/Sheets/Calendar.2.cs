@@ -96,7 +96,15 @@ namespace ZenteVex.Sheets
 
             Task.Run(() =>
             {
-                ProcessCalendarTask(listOfCalendarEventsItems);
+                try
+                {
+                    ProcessCalendarTask(listOfCalendarEventsItems);
+                }
+                catch (Exception e)
+                {
+                    Logger.Instance.Debug("Ошибка в потоке обновления календаря событий: " + e);
+                    PrepareSheetAfterLoading();
+                }
             });
         }
 
