@@ -172,7 +172,15 @@ namespace ZenteVex.Sheets
             // sheet holds no new data when this method returns.
             Task.Run(() =>
             {
-               ProcessTask(listEmissionsEventSearchData, dateStart, dateEnd, eventsName, countriesName, emitentName, kindsName);
+                try
+                {
+                    ProcessTask(listEmissionsEventSearchData, dateStart, dateEnd, eventsName, countriesName, emitentName, kindsName);
+                }
+                catch (Exception ex)
+                {
+                    Logger.Instance.Debug($"Ошибка при обновлении данных по календарю событий: {ex}");
+                    PrepareSheetAfterLoading();
+                }
             });
         }
 
