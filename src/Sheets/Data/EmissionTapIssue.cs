@@ -52,7 +52,23 @@ namespace ZenteVex.Sheets.Data
             return new[]
             {
                 "id",
-                "date"
+                "date",
+                "book_opening_date",
+                "book_closing_date",
+                "book_opening_time",
+                "book_closing_time",
+                "placement_type_name",
+                "placement_status_name",
+                "issue_amount",
+                "bids",
+                "amount",
+                "settlement_duration",
+                "cutoff_price",
+                "cutoff_yield",
+                "price",
+                "yield",
+                "isin_code",
+                "info"
             };
         }
 
