@@ -141,7 +141,17 @@ namespace ZenteVex.Sheets.Helpers
         {
             if (!VerifyStyle(styleName))
             {
-                Excel.Style _currentStyle = Globals.ThisAddIn.Application.ActiveWorkbook.Styles.Add(styleName);
+                var styles = Globals.ThisAddIn.Application.ActiveWorkbook.Styles;
+                Excel.Style _currentStyle;
+                try
+                {
+                    // A style with this name may already exist in the workbook.
+                    _currentStyle = styles[styleName];
+                }
+                catch (System.Runtime.InteropServices.COMException)
+                {
+                    _currentStyle = styles.Add(styleName);
+                }
                 _addedStyles.Add(styleName, _currentStyle);
             }
         }
