@@ -119,7 +119,17 @@ namespace ZenteVex.Sheets.Helpers
             // requires an active workbook.
             if (_dicAddedStyles.ContainsKey(styleGalnerel)) return;
 
-            var estyle = Globals.ThisAddIn.Application.ActiveWorkbook.Styles.Add(styleGalnerel.ToString());
+            var styles = Globals.ThisAddIn.Application.ActiveWorkbook.Styles;
+            Microsoft.Office.Interop.Excel.Style estyle;
+            try
+            {
+                // A style with this name may already exist in the workbook.
+                estyle = styles[styleGalnerel.ToString()];
+            }
+            catch (System.Runtime.InteropServices.COMException)
+            {
+                estyle = styles.Add(styleGalnerel.ToString());
+            }
             _dicAddedStyles.Add(styleGalnerel, estyle);
         }
 
@@ -168,8 +178,8 @@ namespace ZenteVex.Sheets.Helpers
         /// <returns>Стиль</returns>
         private Microsoft.Office.Interop.Excel.Style DeleteAndAddStyle(EGalnerelCellStyle styleGalnerel)
         {
-            // Removing the entry first makes the following AddStyleIfNeed miss the cache and call
-            // Styles.Add for a new style.
+            // Removing the entry first makes the following AddStyleIfNeed miss the cache and take
+            // the workbook style with that name, or call Styles.Add for a new style.
             DeleteStyle(styleGalnerel);
             var estyle = AddStyleIfNeed(styleGalnerel);
             Logger.Instance.Debug($"Пересоздали стиль: {styleGalnerel}", "CellStyleHelper", 0, 1);

@@ -196,6 +196,7 @@ namespace Microsoft.Office.Interop.Excel
 
     public interface Styles : IEnumerable
     {
+        Style this[object Index] { get; }
         Style Add(string Name, object BasedOn = null);
     }
 

@@ -168,6 +168,8 @@ namespace Office.StandIn
             }
         }
 
+        Excel.Style Excel.Styles.this[object Index] => this[Index];
+
         internal StandInStyle Find(string name)
         {
             lock (_styles) return _styles.Find(s => string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase));
