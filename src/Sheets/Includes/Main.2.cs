@@ -381,7 +381,7 @@ namespace ZenteVex.Sheets.Includes
                         if (iCol <= _listFieldSettings.Count)
                         {
                             var fieldSetting = _listFieldSettings[iCol - 1];
-                            foreach (var format in fieldSetting.Formats)
+                            foreach (var format in fieldSetting.Formats ?? new List<ColumnFormattingType>())
                             {
                                 int fixedNumericLength;
 
@@ -455,7 +455,7 @@ namespace ZenteVex.Sheets.Includes
                             }
                         }
                     }
-                    else
+                    else if (_columnsForFormatting != null)
                     {
                         if (_columnsForFormatting.ContainsKey(ColumnFormattingType.Center) && _columnsForFormatting[ColumnFormattingType.Center].Contains(needleCol))
                         {
@@ -481,11 +481,11 @@ namespace ZenteVex.Sheets.Includes
                         if (_columnsForFormatting.ContainsKey(ColumnFormattingType.Numeric) && _columnsForFormatting[ColumnFormattingType.Numeric].Contains(needleCol))
                         {
                             var format = string.Empty;
-                            if (_columnsForFormattingWithParameters.ContainsKey(ColumnFormattingType.FixedNumericLength) && _columnsForFormattingWithParameters[ColumnFormattingType.FixedNumericLength].ContainsKey(needleCol))
+                            if (_columnsForFormattingWithParameters != null && _columnsForFormattingWithParameters.ContainsKey(ColumnFormattingType.FixedNumericLength) && _columnsForFormattingWithParameters[ColumnFormattingType.FixedNumericLength].ContainsKey(needleCol))
                             {
                                 format = CellFormat.ToFixedNumeric(_columnsForFormattingWithParameters[ColumnFormattingType.FixedNumericLength][needleCol]);
                             }
-                            else if (_columnsForFormattingWithParameters.ContainsKey(ColumnFormattingType.MinimumNumericLength) && _columnsForFormattingWithParameters[ColumnFormattingType.MinimumNumericLength].ContainsKey(needleCol))
+                            else if (_columnsForFormattingWithParameters != null && _columnsForFormattingWithParameters.ContainsKey(ColumnFormattingType.MinimumNumericLength) && _columnsForFormattingWithParameters[ColumnFormattingType.MinimumNumericLength].ContainsKey(needleCol))
                             {
                                 format = CellFormat.ToMinimumNumeric(_columnsForFormattingWithParameters[ColumnFormattingType.MinimumNumericLength][needleCol]);
                             }
@@ -765,6 +765,17 @@ namespace ZenteVex.Sheets.Includes
                             excelRangeString = excelRangeString.Substring(0, excelRangeString.Length - 1).Trim();
                             ExcelRange = ExcelSheet.Range[excelRangeString];
                             ExcelRange.Style = excelStyle;
+
+                            if (itemStyle.Key == 2)
+                            {
+                                ExcelRange.Borders[XlBordersIndex.xlEdgeTop].Weight = XlBorderWeight.xlMedium;
+                                ExcelRange.Borders[XlBordersIndex.xlEdgeTop].LineStyle = XlLineStyle.xlContinuous;
+                                ExcelRange.Borders[XlBordersIndex.xlEdgeTop].Color = ColorTranslator.ToOle(Color.FromArgb(191, 191, 191));
+
+                                ExcelRange.Borders[XlBordersIndex.xlEdgeBottom].Weight = XlBorderWeight.xlMedium;
+                                ExcelRange.Borders[XlBordersIndex.xlEdgeBottom].LineStyle = XlLineStyle.xlContinuous;
+                                ExcelRange.Borders[XlBordersIndex.xlEdgeBottom].Color = ColorTranslator.ToOle(Color.FromArgb(191, 191, 191));
+                            }
 
                             excelRangeString = string.Empty;
                         }
