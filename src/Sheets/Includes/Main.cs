@@ -780,13 +780,13 @@ namespace ZenteVex.Sheets.Includes
                         string numericFormat = string.Empty;
 
                         // Фиксированное кол-во чисел после запятой
-                        if (_columnsForFormattingWithParameters.ContainsKey(EColumnFormattingType.FixedNumericLength) && _columnsForFormattingWithParameters[EColumnFormattingType.FixedNumericLength].ContainsKey(columnIndexAsString))
+                        if (_columnsForFormattingWithParameters != null && _columnsForFormattingWithParameters.ContainsKey(EColumnFormattingType.FixedNumericLength) && _columnsForFormattingWithParameters[EColumnFormattingType.FixedNumericLength].ContainsKey(columnIndexAsString))
                         {
                             // В ячейке ВСЕГДА! разное кол-во чисел после запятой
                             numericFormat = CellFormatHelper.ToFixedNumeric(_columnsForFormattingWithParameters[EColumnFormattingType.FixedNumericLength][columnIndexAsString]);
                         }
                         // Минимальное кол-во чисел после запятой
-                        else if (_columnsForFormattingWithParameters.ContainsKey(EColumnFormattingType.MinimumNumericLength) && _columnsForFormattingWithParameters[EColumnFormattingType.MinimumNumericLength].ContainsKey(columnIndexAsString))
+                        else if (_columnsForFormattingWithParameters != null && _columnsForFormattingWithParameters.ContainsKey(EColumnFormattingType.MinimumNumericLength) && _columnsForFormattingWithParameters[EColumnFormattingType.MinimumNumericLength].ContainsKey(columnIndexAsString))
                         {
                             // В ячейке НЕ! обязательно будет заполнена мин. длина. Если можно сократить - сократит.
                             numericFormat = CellFormatHelper.ToMinimumNumeric(_columnsForFormattingWithParameters[EColumnFormattingType.MinimumNumericLength][columnIndexAsString]);
@@ -904,6 +904,19 @@ namespace ZenteVex.Sheets.Includes
                         // Assigning a named style replaces the cells' formatting, which is why
                         // PaginationApplyFormatting is run after this pass.
                         ExcelRange.Style = currentStyle;
+                        if (styleForBlock.Key == 2)
+                        {
+                            // hot-fix for bad xlsx export
+                            Border topBorder = ExcelRange.Borders[XlBordersIndex.xlEdgeTop];
+                            topBorder.Weight = XlBorderWeight.xlMedium;
+                            topBorder.LineStyle = XlLineStyle.xlContinuous;
+                            topBorder.Color = ColorTranslator.ToOle(Color.FromArgb(191, 191, 191));
+
+                            Border botBorder = ExcelRange.Borders[XlBordersIndex.xlEdgeBottom];
+                            botBorder.Weight = XlBorderWeight.xlMedium;
+                            botBorder.LineStyle = XlLineStyle.xlContinuous;
+                            botBorder.Color = ColorTranslator.ToOle(Color.FromArgb(191, 191, 191));
+                        }
                         mergeSwtch = string.Empty;
                     }
 
@@ -1346,7 +1359,7 @@ namespace ZenteVex.Sheets.Includes
         {
             // Каждый (0, 100(n)) item из listData содержит данные в виде item1(data):item2(settings) только для одной строки
             // Предварительно иници (таким образом счетчик пагинации обнуляется)
-            _pagination.Initialize(listData.Count, startRow, startColumn, startColumn + listData[0].Length - 1, 100);
+            _pagination.Initialize(listData.Count, startRow, startColumn, listData.Count > 0 ? startColumn + listData[0].Length - 1 : startColumn, 100);
 
             // Производим очистку листа перед загрузкой
             PaginationCleanWorkspace();
@@ -1356,7 +1369,7 @@ namespace ZenteVex.Sheets.Includes
             foreach (Tuple<string, SheetColumnSettings>[] item in listData)
             {
                 // Теперь каждый item содержит данные, то есть идет сбор данных
-                for (int j = 0; j < item.Length; j++)
+                for (int j = 0; item != null && j < item.Length; j++)
                 {
                     if(item == null) continue;
                     var columnData = item[j]?.Item1;
@@ -1383,11 +1396,14 @@ namespace ZenteVex.Sheets.Includes
                             // Общие координаты
                             string column = GetExcelColumnName(startColumn + j);
                             int row = _pagination.Data.rowCurrent;
-                            Range cell = ExcelSheet.Range[string.Format("{0}{1}", column, row)];
+                            string cellPos = string.Format("{0}{1}", column, row);
                             
-                            // Per-cell settings are applied immediately to the cell at the current
-                            // row, one COM call per cell.
-                            columnSettings.Use(cell);
+                            // Settings are stored by cell address and applied later in
+                            // PaginationApplyFormatting; the first entry for an address wins.
+                            if (!_pagination.dicCellsSettings.ContainsKey(cellPos))
+                            {
+                                _pagination.dicCellsSettings.Add(cellPos, columnSettings);
+                            }
                         }
                     }
                     
@@ -1421,8 +1437,12 @@ namespace ZenteVex.Sheets.Includes
             
             for (int i = 0; i < arrData.Length; i++)
             {
-                // Null entries take no row and call neither the style nor the next-item step.
-                if (arrData[i] == null) continue;
+                // Null entries take no row and no style, but still count as processed items.
+                if (arrData[i] == null)
+                {
+                    PaginationSkipItem();
+                    continue;
+                }
 
                 var columnData = arrData[i]?.Item1;
                 var columnSettings = arrData[i]?.Item2;
@@ -1435,12 +1455,12 @@ namespace ZenteVex.Sheets.Includes
                 else if (columnData != null)
                 {
                     // Если cell содержит Formats.Numeric, то приводим ее к стандартному double 
-                    if (columnSettings.Formats.Contains(EColumnFormattingType.Numeric))
+                    if (columnSettings != null && columnSettings.Formats.Contains(EColumnFormattingType.Numeric))
                     {
                         columnData = columnData.ToDoubleString(null);
                     }
 
-                    if (useSettingForCell)
+                    if (useSettingForCell && columnSettings != null)
                     {
                         // Общие координаты
                         string column = GetExcelColumnName(startColumn);
