@@ -33,7 +33,12 @@ namespace ZenteVex.Sheets
             List<IndexBaseData> listIndexesGroupData, string dateStart, string dateEnd)
         {
             ProcessBase();
-            Task.Run(() => ProcessTask(listIndexArchiveValueData, listIndexGroupArchiveValueData, listIndexesGroupData, dateStart, dateEnd));
+            Task.Run(() => ProcessTask(listIndexArchiveValueData, listIndexGroupArchiveValueData, listIndexesGroupData, dateStart, dateEnd))
+                .ContinueWith(t =>
+                {
+                    Logger.Instance.Debug(t.Exception?.ToString());
+                    PrepareSheetAfterLoading();
+                }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         #endregion
@@ -198,6 +203,12 @@ namespace ZenteVex.Sheets
                 }
 
                 columnsStackToRows.Add(columnToStackRow.ToArray());
+            }
+
+            if (columnsStackToRows.Count == 0)
+            {
+                Logger.Instance.Debug("Данные по котировкам не найдены");
+                return;
             }
 
             // Every row has the same layout, so the first row's settings (one date setting, then
