@@ -67,7 +67,18 @@ namespace ZenteVex.Sheets
             PrepareSheetBeforeLoading();
             SetContentHeader();
 
-            Task.Run(() => { ProcessIndicesTask(listOfIndicesLastValueItems, groupsId); });
+            Task.Run(() =>
+            {
+                try
+                {
+                    ProcessIndicesTask(listOfIndicesLastValueItems, groupsId);
+                }
+                catch (Exception e)
+                {
+                    Logger.Instance.Debug("Ошибка в потоке обновления данных по индексу", e.Message);
+                    PrepareSheetAfterLoading();
+                }
+            });
         }
 
         /// <summary>
