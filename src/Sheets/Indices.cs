@@ -183,7 +183,7 @@ namespace ZenteVex.Sheets
 
                         // An item is written only when its value is non-empty and non-zero and its
                         // date has a column on row 4.
-                        if (valueItem != string.Empty && valueItem != "0" && valueItem != null &&
+                        if (valueItem != string.Empty && valueItem != "0" && valueItem != null && item.ContainsKey("date") &&
                             ZenteVex.Libs.Utils.TryConvertUnixTimeStampToDateTime(item["date"], out DateTime date) &&
                             dictColumns.ContainsKey(date.Ticks))
                         {
