@@ -134,19 +134,26 @@ namespace ZenteVex.Sheets
         {
             Logger.Instance.Debug("Запущен поток для обновления данных по эмиссии");
 
-            var lastRow = ExcelSheet.UsedRange.Row + ExcelSheet.UsedRange.Rows.Count;
-            ExcelRange = ExcelSheet.Range["A21", $"ZZ{lastRow}"];
-            ExcelRange.UnMerge();
-            ExcelRange.Clear();
-            ExcelRange.ClearContents();
-            ExcelRange.UseStandardHeight = true;
+            try
+            {
+                var lastRow = ExcelSheet.UsedRange.Row + ExcelSheet.UsedRange.Rows.Count;
+                ExcelRange = ExcelSheet.Range["A21", $"ZZ{lastRow}"];
+                ExcelRange.UnMerge();
+                ExcelRange.Clear();
+                ExcelRange.ClearContents();
+                ExcelRange.UseStandardHeight = true;
 
-            FillEmissionData(emissionData);
-            FillEmissionTSQuotesData(listEmissionTSQuotes, listEmissionRealtimeTSQuotes);
-            FillEmissionMpQuotesData(listEmissionMPQuotes);
-            FillEmissionFlowData(listEmissionFlows);
-            FillEmissionOffertsData(listEmissionOfferts, emissionData.MaturityDate);
-            FillEmissionTapIssuesData(listEmissionTapIssues);
+                FillEmissionData(emissionData);
+                FillEmissionTSQuotesData(listEmissionTSQuotes, listEmissionRealtimeTSQuotes);
+                FillEmissionMpQuotesData(listEmissionMPQuotes);
+                FillEmissionFlowData(listEmissionFlows);
+                FillEmissionOffertsData(listEmissionOfferts, emissionData.MaturityDate);
+                FillEmissionTapIssuesData(listEmissionTapIssues);
+            }
+            catch (Exception ex)
+            {
+                Logger.Instance.Warning($"Ошибка при обновлении данных по эмиссии: {ex}");
+            }
 
             PrepareSheetAfterLoading();
 
@@ -916,7 +923,7 @@ namespace ZenteVex.Sheets
                     }
                 }
 
-                if (!string.IsNullOrEmpty(participantString))
+                if (!string.IsNullOrEmpty(emissionTapIssue.Info))
                 {
                     ExcelRange = ExcelSheet.Columns["P"];
                     if (ExcelRange.ColumnWidth < 30)
