@@ -44,7 +44,12 @@ namespace ZenteVex.Sheets
             ProcessBase();
 
             Task.Run(() => {
-                ProcessTask(emissionData, listEmissionTSQuotes, listTsQuotesRealtimeByEmissionData, listEmissionMPQuotes, listEmissionFlows, listEmissionOfferts, listEmissionTapIssues);
+                try {
+                    ProcessTask(emissionData, listEmissionTSQuotes, listTsQuotesRealtimeByEmissionData, listEmissionMPQuotes, listEmissionFlows, listEmissionOfferts, listEmissionTapIssues);
+                } catch (Exception ex) {
+                    Logger.Instance.Warning(string.Concat("Ошибка при обновлении данных по эмиссии: ", ex.ToString()));
+                    PrepareSheetAfterLoading();
+                }
             });
         }
 
