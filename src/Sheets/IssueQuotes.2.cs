@@ -168,7 +168,17 @@ namespace ZenteVex.Sheets
             ExcelRange.Style = CellStyleHelper.GetHeaderStyle();
             ExcelRange.Value2 = _i18NDictionary.GetTranslation("trading_ground_label") + " " + groundName;
 
-            Task.Run(() => { ProcessIssueQuotesTask(listOfIssueQuotesItems); });
+            Task.Run(() =>
+            {
+                try
+                {
+                    ProcessIssueQuotesTask(listOfIssueQuotesItems);
+                }
+                catch (Exception e)
+                {
+                    Logger.Instance.Debug("Ошибка при обновлении данных по котировкам для эмисии: " + e);
+                }
+            });
         }
 
         /// <summary>
