@@ -73,8 +73,16 @@ namespace ZenteVex.Sheets
 
             Task.Run(() =>
             {
-                ProcessIssuerReportTask(listOfNomenclatureItems, listOfMsfoRealSectorItems, listOfMsfoFinSectorItems,
-                    listOfRsbuBalanceItems, listOfRsbuProfitAndLossItems, listOfCashFlowItems);
+                try
+                {
+                    ProcessIssuerReportTask(listOfNomenclatureItems, listOfMsfoRealSectorItems, listOfMsfoFinSectorItems,
+                        listOfRsbuBalanceItems, listOfRsbuProfitAndLossItems, listOfCashFlowItems);
+                }
+                catch (Exception e)
+                {
+                    Logger.Instance.Debug($"Ошибка при обновлении данных по финансовой отчетности: {e}");
+                    PrepareSheetAfterLoading();
+                }
             });
         }
 
@@ -486,7 +494,7 @@ namespace ZenteVex.Sheets
                 return;
             }
 
-            listNomenclatures.OrderBy(c => c.reportType);
+            listNomenclatures.Sort((a, b) => a.reportType.CompareTo(b.reportType));
             foreach (var item in listNomenclatures)
             {
                 item.childs = item.childs.OrderByDescending(c => c.order).ToList();
