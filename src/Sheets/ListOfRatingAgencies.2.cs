@@ -47,7 +47,7 @@ namespace ZenteVex.Sheets
                 {
                     Name = data["rating_agency_name"].ToString();
                 }
-                if (data.ContainsKey("rating_scales"))
+                if (data.ContainsKey("rating_scales") && data["rating_scales"] != null)
                 {
                     ListOfScales = RatingScale.Parse(JsonConvert.DeserializeObject<List<Dictionary<string, object>>>(data["rating_scales"].ToString()));
                 }
@@ -196,9 +196,11 @@ namespace ZenteVex.Sheets
             int conditionMergeCount = 0;
             foreach (RatingAgency rating in listOfRatingAgencies)
             {
+                int scalesCount = rating.ListOfScales?.Count ?? 0;
+                int rowsCount = Math.Max(scalesCount, 1);
                 ExcelRange = ExcelSheet.Range[
                     string.Format("{0}{1}", GetExcelColumnName(1), rowIndex),
-                    string.Format("{0}{1}", GetExcelColumnName(1), rowIndex + rating.ListOfScales.Count - 1)];
+                    string.Format("{0}{1}", GetExcelColumnName(1), rowIndex + rowsCount - 1)];
 
                 if (ExcelRange.Cells.Count > 1)
                 {
@@ -212,7 +214,7 @@ namespace ZenteVex.Sheets
 
                 ExcelRange = ExcelSheet.Range[
                     string.Format("{0}{1}", GetExcelColumnName(2), rowIndex),
-                    string.Format("{0}{1}", GetExcelColumnName(2), rowIndex + rating.ListOfScales.Count - 1)];
+                    string.Format("{0}{1}", GetExcelColumnName(2), rowIndex + rowsCount - 1)];
 
                 if (ExcelRange.Cells.Count > 1)
                 {
@@ -224,7 +226,7 @@ namespace ZenteVex.Sheets
                 ExcelRange.VerticalAlignment = XlVAlign.xlVAlignCenter;
                 ExcelRange.Value2 = rating.Id;
 
-                for (int i = 0; i < rating.ListOfScales.Count; i++)
+                for (int i = 0; i < scalesCount; i++)
                 {
                     RatingScale ratingScale = rating.ListOfScales[i];
 
@@ -245,7 +247,7 @@ namespace ZenteVex.Sheets
 
                 mergeCount = (mergeCount == 0) ? 1 : 0;
 
-                rowIndex += rating.ListOfScales.Count;
+                rowIndex += rowsCount;
             }
 
             // Setting correct width for columns
