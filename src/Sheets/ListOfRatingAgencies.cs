@@ -154,10 +154,10 @@ namespace ZenteVex.Sheets
             Style s = sa;
             foreach (RatingAgency ratingAgency in listOfRatingAgenciesData)
             {
-                // The block height is the agency's scale count, or one row when it has no scale
-                // list. For example, an agency with three scales starting at row 7 covers A7:A9
+                // The block height is the agency's scale count, or one row when it has no scales.
+                // For example, an agency with three scales starting at row 7 covers A7:A9
                 // and B7:B9, and the next agency starts at row 10.
-                int rowHeight = ratingAgency.ListOfScales == null ? 1 : ratingAgency.ListOfScales.Count;
+                int rowHeight = ratingAgency.ListOfScales == null || ratingAgency.ListOfScales.Count == 0 ? 1 : ratingAgency.ListOfScales.Count;
                 ExcelRange = ExcelSheet.Range[$"A{row}", $"A{row + rowHeight - 1}"];
                 if (ExcelRange.Cells.Count > 1) ExcelRange.Merge();
                 ExcelRange.Style = s;
@@ -193,12 +193,16 @@ namespace ZenteVex.Sheets
             List<Tuple<string, SheetColumnSettings>[]> rows = new List<Tuple<string, SheetColumnSettings>[]>();
             // Scales are flattened in the same agency order as the merged blocks. Scale rows
             // therefore sit beside their agency block only while each block's height equals that
-            // agency's scale count. Agencies without a scale list add no rows here.
+            // agency's scale count. Agencies without scales add one empty row here.
             foreach (RatingAgency ratingAgency in listOfRatingAgenciesData)
             {
-                if (ratingAgency.ListOfScales == null)
+                if (ratingAgency.ListOfScales == null || ratingAgency.ListOfScales.Count == 0)
                 {
-                    continue;
+                    rows.Add(new[]
+                    {
+                        new Tuple<string, SheetColumnSettings>(string.Empty, tsmd),
+                        new Tuple<string, SheetColumnSettings>(string.Empty, tscmd)
+                    });
                 }
                 else
                 {
@@ -214,7 +218,7 @@ namespace ZenteVex.Sheets
                 }
             }
 
-            // The guard protects the rows[0] lookup when no agency has scales. Every row pairs the
+            // The guard protects the rows[0] lookup. Every row pairs the
             // same two settings objects, so the first row stands for both columns, and the scale
             // name and id are written from column 3, row 7.
             if (rows.Count > 0)
