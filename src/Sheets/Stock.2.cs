@@ -82,7 +82,15 @@ namespace ZenteVex.Sheets
             
             Task.Run(() =>
             {
-                ProcessStockTask(dicStockData, tradingGroundsInfo, dividendsInfo);
+                try
+                {
+                    ProcessStockTask(dicStockData, tradingGroundsInfo, dividendsInfo);
+                }
+                catch (Exception e)
+                {
+                    Logger.Instance.Warning("Ошибка при обновлении данных по акции: " + e);
+                    PrepareSheetAfterLoading();
+                }
             });
         }
 
