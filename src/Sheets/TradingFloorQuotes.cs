@@ -46,7 +46,12 @@ namespace ZenteVex.Sheets
             // touches the sheet. The method then returns without waiting for the task.
             ProcessBase();
             // запускаем обработку данных в новом потоке
-            Task.Run(() => { ProcessTask(listTsQuotationsByPlaceAndDate, groundName, date); });
+            Task.Run(() => { ProcessTask(listTsQuotationsByPlaceAndDate, groundName, date); })
+                .ContinueWith(t =>
+                {
+                    Logger.Instance.Debug(t.Exception.ToString());
+                    PrepareSheetAfterLoading();
+                }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /** {@inheritDoc} */
