@@ -65,7 +65,12 @@ namespace ZenteVex.Sheets
             base.PrepareSheetBeforeLoading();
             this.PrepareInterface();
             base.SetContentHeader();
-            Task.Run(() => this.ProcessTradingFloorsTask(listOfTradingFloors));  
+            Task.Run(() => this.ProcessTradingFloorsTask(listOfTradingFloors))
+                .ContinueWith(t =>
+                {
+                    Logger.Instance.Debug("Ошибка в потоке обновления списка торговых площадок: " + t.Exception.ToString(), "", 0, 1);
+                    PrepareSheetAfterLoading();
+                }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         private void ProcessTradingFloorsTask(List<Dictionary<string, string>> listOfTradingFloors)
