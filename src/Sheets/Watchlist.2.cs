@@ -122,7 +122,7 @@ namespace ZenteVex.Sheets
                 startRowBonds = startRowMarketObjects;
 
                 if (isUsedMp)
-                    ProcessBondsForMp(listBondsData, listMpQuotationsData, startRowMarketObjects + 1);
+                    ProcessBondsForMp(listBondsData, listMpQuotationsData, startRowMarketObjects + 2);
                 else 
                     ProcessBonds(listBondsData, startRowMarketObjects + 2);
             }
