@@ -51,7 +51,15 @@ namespace ZenteVex.Sheets
 
             Task.Run(() =>
             {
-                ProcessWatchlistCalendarTask(listOfCalendarEventsItems);
+                try
+                {
+                    ProcessWatchlistCalendarTask(listOfCalendarEventsItems);
+                }
+                catch (Exception ex)
+                {
+                    Logger.Instance.Debug($"Ошибка при обновлении данных по календарю событий watchlist: {ex}");
+                    PrepareSheetAfterLoading();
+                }
             });
         }
 
@@ -106,7 +114,7 @@ namespace ZenteVex.Sheets
                         switch (kvp.Key)
                         {
                             case "initial_placement_volume":
-                                Convert.ToDouble(kvp.Value, CultureInfo.InvariantCulture); break;
+                                initialVolumeForPrice = Convert.ToDouble(kvp.Value, CultureInfo.InvariantCulture); break;
                             case "placed_volume_new":
                                 placedVolume = Convert.ToDouble(kvp.Value, CultureInfo.InvariantCulture); break;
                             case "outstanding_volume":
