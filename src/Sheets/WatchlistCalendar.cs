@@ -41,7 +41,12 @@ namespace ZenteVex.Sheets
         {
             ProcessBase();
 
-            Task.Run(() => ProcessTask(listEmissionsEventSearchData, dateStart, dateEnd));
+            Task.Run(() => ProcessTask(listEmissionsEventSearchData, dateStart, dateEnd))
+                .ContinueWith(t =>
+                {
+                    Logger.Instance.Debug($"Ошибка при обновлении данных по календарю событий watchlist'а: {t.Exception}");
+                    PrepareSheetAfterLoading();
+                }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         #region Properties
