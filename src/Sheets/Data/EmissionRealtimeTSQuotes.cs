@@ -28,8 +28,7 @@ namespace ZenteVex.Sheets.Data
             {
                 quotationDateDouble = 0;
             }
-            var quotation = Libs.Utils.UnixTimeStampToDateTime(quotationDateDouble).ToString();
-            QuotationDateTime = quotation.Substring(0, quotation.Length - 3);
+            QuotationDateTime = Libs.Utils.UnixTimeStampToDateTime(quotationDateDouble).ToString("g");
 
             Date = QuotationDateTime;
             TradingGroundId = PlaceId;
