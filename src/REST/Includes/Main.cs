@@ -740,8 +740,8 @@ namespace ZenteVex.REST.Includes
         {
             Dictionary<string, string> proxySettings = new Dictionary<string, string>();
             // Parses the Windows proxy string: "http=proxy:8080;https=proxy:8443" gives {http:
-            // proxy:8080, https: proxy:8443}. Parts without exactly one '=', such as a lone
-            // "proxy:8080" meant for all protocols, are left out.
+            // proxy:8080, https: proxy:8443}. A lone "proxy:8080", meant for all protocols, is
+            // taken as the http entry.
             string[] proxySettingStrings = WinInet.GetIEProxy().Split(';');
             foreach (string proxyParameterString in proxySettingStrings)
             {
@@ -751,6 +751,10 @@ namespace ZenteVex.REST.Includes
                     var name = proxyParameter[0];
                     var value = proxyParameter[1];
                     proxySettings.Add(name, value);
+                }
+                else if (proxyParameter.Length == 1 && proxyParameter[0] != string.Empty)
+                {
+                    proxySettings["http"] = proxyParameter[0];
                 }
             }
 
