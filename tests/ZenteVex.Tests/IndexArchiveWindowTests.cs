@@ -55,6 +55,31 @@ namespace ZenteVex.Tests
         }
 
         [Fact]
+        public void APeriodWithoutPublishedValuesLeavesTheTitleRowAndFinishesTheSheet()
+        {
+            ServiceStandIn.Restart("tests/data/unpublished-index-value.json");
+            try
+            {
+                AddIn.SignIn();
+                var form = new Forms.IndexArchive();
+                form.textBoxSearch.Text = "overnight";
+                Assert.Empty(TestSupport.AnswerMessageBoxes(form.FindIndex));
+                form.maskedTextBoxFrom.Text = "05/13/2024";
+                form.maskedTextBoxTo.Text = "05/13/2024";
+
+                Assert.Empty(TestSupport.AnswerMessageBoxes(form.GetData));
+                AddIn.WaitForSheet();
+                StandInWorksheet sheet = AddIn.Sheet("GalnerelIndexArchive");
+                Assert.Equal(new object[] { "Дата", "Overnight rate" }, Row(sheet, 7, 2));
+                Assert.Equal(new object[] { null, null }, Row(sheet, 8, 2));
+            }
+            finally
+            {
+                ServiceStandIn.Restart();
+            }
+        }
+
+        [Fact]
         public void ShortSearchUnknownIndexBadPeriodAndNoValuesGiveTheirMessages()
         {
             AddIn.SignIn();
