@@ -126,6 +126,25 @@ namespace ZenteVex.Tests
         }
 
         [Fact]
+        public void AnAgencyLeftWithoutScalesTakesOneRowAndTheNextAgencysScalesStayBesideIt()
+        {
+            ServiceStandIn.Restart("tests/data/agency-with-scale-0.json");
+            try
+            {
+                AddIn.SignIn();
+                AddIn.Click("buttonRatingAgencies");
+                AddIn.WaitForSheet();
+                StandInWorksheet sheet = AddIn.Sheet("GalnerelRatingAgencies&Scales");
+                Assert.Equal(new[] { "20311:7", "30000:", "56707:2", "59095:3", ":4", "132465:5", "1202:1" },
+                    Enumerable.Range(7, 7).Select(r => $"{((StandInRange)sheet.Range[$"B{r}"]).Value2}:{((StandInRange)sheet.Range[$"D{r}"]).Value2}"));
+            }
+            finally
+            {
+                ServiceStandIn.Restart();
+            }
+        }
+
+        [Fact]
         public void MutualFundsAreASheetInRussianAndThePdfOtherwise()
         {
             AddIn.SignIn();
