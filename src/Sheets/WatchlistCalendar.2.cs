@@ -100,16 +100,16 @@ namespace ZenteVex.Sheets
 
                 PaginationCleanWorkspace();
 
-                foreach (var verhojny in listOfCalendarEventsItems)
+                foreach (var eventItem in listOfCalendarEventsItems)
                 {
-                    int eventId = int.Parse(verhojny["event_id"]);
+                    int eventId = int.Parse(eventItem["event_id"]);
                     double placedVolume = 0;
                     double outstandingVolume = 0;
                     double initialVolumeForPrice = 0;
                     double nominalPrice = 0;
                     double flowRedemtion = 0;
                     double flowCuponSum = 0;
-                    foreach (var kvp in verhojny)
+                    foreach (var kvp in eventItem)
                     {
                         switch (kvp.Key)
                         {
@@ -137,11 +137,11 @@ namespace ZenteVex.Sheets
                         string columnIndex = GetExcelColumnName(index + 1);
                         PaginationSetValueForColumn(index, "");
 
-                        if (verhojny.ContainsKey(field) || field == "_" || field == "__")
+                        if (eventItem.ContainsKey(field) || field == "_" || field == "__")
                         {
                             var fieldValue = string.Empty;
-                            if (verhojny.ContainsKey(field))
-                                fieldValue = verhojny[field];
+                            if (eventItem.ContainsKey(field))
+                                fieldValue = eventItem[field];
 
                             if (field == "_")
                             {
