@@ -72,7 +72,7 @@ namespace ZenteVex.REST.Includes
         /// <summary>
         /// Sent as the logout query parameter on every request, "0" unless a subclass changes it.
         /// </summary>
-        protected string gh = "0";
+        protected string LogoutFlag = "0";
         protected string Lang;
         /// <summary>
         /// Profile and Format become the first two path sections unless the caller passes its own
@@ -509,7 +509,7 @@ namespace ZenteVex.REST.Includes
             var urlParameterDictionary = new Dictionary<string, string>
             {
                 {"lang", Lang},
-                {"logout", gh},
+                {"logout", LogoutFlag},
                 {"authHash", AuthHash},
             };
             return UnionDictionaries(urlParameterDictionary, urlParameters);
