@@ -219,7 +219,6 @@ namespace ZenteVex.Sheets
             }
 
             //собираем координаты выбросов
-            // Issue #239
             if (rangeValues.Cells.Count <= 1)
             {
                 // A one-cell range returns Value2 as a single value rather than an array, so it is
@@ -487,7 +486,6 @@ namespace ZenteVex.Sheets
                 percentileMax = Globals.ThisAddIn.Application.WorksheetFunction.Percentile(range, 0.95);
 
                 var list = new List<object>();
-                // Issue #239
                 if (range.Cells.Count == 1)
                 {
                     // A one-cell range yields a single value, not an array.
