@@ -56,11 +56,11 @@ namespace ZenteVex.Sheets
         {
             base.SetContentHeader();
 
-            ExcelRange = ExcelSheet.Range["A3"] as Excel.Range;
+            ExcelRange = ExcelSheet.Range["A3"];
             ExcelRange.Value2 = LocalizationProvider.Translate(Name, "index", ELanguage.Russian);
             ExcelRange.Style = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleHeader);
 
-            ExcelRange = ExcelSheet.Range["A4"] as Excel.Range;
+            ExcelRange = ExcelSheet.Range["A4"];
             ExcelRange.Value2 = LocalizationProvider.Translate(Name, "period", ELanguage.Russian);
             ExcelRange.Style = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleHeader);
         }
@@ -98,11 +98,11 @@ namespace ZenteVex.Sheets
             // label, 1 the plural label and 2 the period label.
             var trans = LocalizationProvider.Translate(Name, ELanguage.Russian, new[] { "index", "indices", "period" });
 
-            ExcelRange = ExcelSheet.Range["A3"] as Excel.Range;
+            ExcelRange = ExcelSheet.Range["A3"];
             ExcelRange.Value2 = string.Concat(oneIndex ? trans[0] : trans[1], " ", indexesTitle);
             ExcelRange.Style = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleHeader);
 
-            ExcelRange = ExcelSheet.Range["A4"] as Excel.Range;
+            ExcelRange = ExcelSheet.Range["A4"];
             // The start and end strings are written as received, joined by " - ", without being
             // parsed.
             ExcelRange.Value2 = string.Concat(trans[2], " ", dateStart, " - ", dateEnd);

@@ -48,7 +48,7 @@ namespace ZenteVex.Sheets
         {
             base.SetContentHeader();
 
-            ExcelRange = ExcelSheet.Range["A3"] as Excel.Range;
+            ExcelRange = ExcelSheet.Range["A3"];
             ExcelRange.Value2 = LocalizationProvider.Translate(Name, "title", ELanguage.Russian);
             ExcelRange.Style = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleHeader);
         }
@@ -118,7 +118,7 @@ namespace ZenteVex.Sheets
             int rowTitlesDate = 4;
             if (listEnteredDates.Count > 0)
             {
-                ExcelRange = ExcelSheet.Range[$"A{rowTitlesDate}"] as Excel.Range;
+                ExcelRange = ExcelSheet.Range[$"A{rowTitlesDate}"];
                 ExcelRange.Value2 = LocalizationProvider.Translate(Name, "index", ELanguage.Russian);
                 ExcelRange.Style = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleThree);
                 ExcelRange.WrapText = true;
@@ -131,7 +131,7 @@ namespace ZenteVex.Sheets
                     // use it to place each value.
                     dictColumns.Add(groupLong, group);
 
-                    ExcelRange = ExcelSheet.Range[$"{group}{rowTitlesDate}"] as Excel.Range;
+                    ExcelRange = ExcelSheet.Range[$"{group}{rowTitlesDate}"];
                     ExcelRange.Style = CellStyleHelper.GetStyle(EGalnerelCellStyle.GalnerelStyleThree);
                     ExcelRange.HorizontalAlignment = XlHAlign.xlHAlignCenter;
                     ExcelRange.NumberFormat = CellFormatHelper.ToDate("DD/MM/YYYY");
@@ -179,7 +179,7 @@ namespace ZenteVex.Sheets
 
                         ExcelRange.NumberFormat = CellFormatHelper.ToAnyString();
 
-                        ExcelRange = ExcelSheet.Range[$"A{currentReadyRow}"] as Excel.Range;
+                        ExcelRange = ExcelSheet.Range[$"A{currentReadyRow}"];
 
                         // An item is written only when its value is non-empty and non-zero and its
                         // date has a column on row 4.
@@ -190,7 +190,7 @@ namespace ZenteVex.Sheets
                             ExcelRange.Value2 = valueType;
 
                             string column2Dat = dictColumns[date.Ticks];
-                            ExcelRange = ExcelSheet.Range[$"{column2Dat}{currentReadyRow}"] as Excel.Range;
+                            ExcelRange = ExcelSheet.Range[$"{column2Dat}{currentReadyRow}"];
                             ExcelRange.HorizontalAlignment = Excel.XlHAlign.xlHAlignRight;
                             ExcelRange.NumberFormat = CellFormatHelper.ToFixedNumeric(2);
                             ExcelRange.Value2 = ZenteVex.Libs.Utils.ToDoubleString(valueItem);
