@@ -161,10 +161,10 @@ namespace ZenteVex.Sheets
             // chart reads table cells that ProcessBenchmarkValues writes.
             Logger.Instance.Debug("Запущен поток для обновления графика и данных по бенчмарку");
             //очищаем лист рабочий от старых данных
-            if (ExcelSheet.UsedRange.Rows.Count > 25)
+            if (ExcelSheet.UsedRange.Rows.Count > SheetTitleRowIndex)
             {
-                // The literal 25 matches SheetTitleRowIndex, so the header rows are kept and only
-                // older data rows are cleared. For example, a used range of 2 columns and 40 rows
+                // The header rows up to SheetTitleRowIndex are kept and only older data rows are
+                // cleared. For example, a used range of 2 columns and 40 rows
                 // gives the address of column 2, row 40 as the far corner.
                 var lastRangeLetter = GetExcelColumnName(ExcelSheet.UsedRange.Columns.Count) +
                                       ExcelSheet.UsedRange.Rows.Count;

@@ -127,7 +127,7 @@ namespace ZenteVex.Sheets
             // cells filled by ProcessBondmapListEmissions.
             Logger.Instance.Debug("Запущен поток для обновления графика и данных по картам рынка");
             //очищаем лист рабочий от старых данных
-            if (ExcelSheet.UsedRange.Rows.Count > 25)
+            if (ExcelSheet.UsedRange.Rows.Count > SheetTitleRowIndex)
             {
                 // For example, a used range of 14 columns and 60 rows gives the address of column
                 // 14, row 60 as the far corner of the area to clean.

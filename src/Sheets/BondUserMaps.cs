@@ -67,7 +67,7 @@ namespace ZenteVex.Sheets
 
             // Removes rows left by an earlier run; with 40 used rows and 9 used columns, A26:I40
             // is cleared, while rows 1 to 25 are kept.
-            if (ExcelSheet.UsedRange.Rows.Count > 25)
+            if (ExcelSheet.UsedRange.Rows.Count > SheetTitleRowIndex)
             {
                 var rightCorner = GetExcelColumnName(ExcelSheet.UsedRange.Columns.Count) + ExcelSheet.UsedRange.Rows.Count;
                 CleanRange("A26", rightCorner);

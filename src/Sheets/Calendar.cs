@@ -151,8 +151,8 @@ namespace ZenteVex.Sheets
         };
 
         /// <summary>
-        /// ProcessTask relies on the same boundary: its row-count check uses the literal 10 and
-        /// data starts at row 11. These values must change together.
+        /// ProcessTask relies on the same boundary: its row-count check reads this value and data
+        /// starts at row 11. The two must change together.
         /// </summary>
         protected override int SheetTitleRowIndex => 10;
         #endregion
@@ -194,7 +194,7 @@ namespace ZenteVex.Sheets
 
             // More than 10 used rows means rows from 11 down may still hold an earlier result.
             // With 10 or fewer, nothing is cleared.
-            if (ExcelSheet.UsedRange.Rows.Count > 10)
+            if (ExcelSheet.UsedRange.Rows.Count > SheetTitleRowIndex)
             {
                 // The bottom-right corner of the area to clear is the column name for the used
                 // column count joined with the used row count. For example, 40 used columns and 25

@@ -121,7 +121,7 @@ namespace ZenteVex.Sheets
             // Rows from 7 down to the last used row and column are cleared before new data is
             // written, so a shorter list leaves no old funds behind. A sheet with six or fewer
             // used rows is left alone.
-            if(ExcelSheet.UsedRange.Rows.Count > 6)
+            if(ExcelSheet.UsedRange.Rows.Count > SheetTitleRowIndex)
             {
                 string lastCell = GetExcelColumnName(ExcelSheet.UsedRange.Columns.Count) + ExcelSheet.UsedRange.Rows.Count;
                 CleanRange("A7", lastCell);

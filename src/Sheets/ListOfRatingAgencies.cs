@@ -122,7 +122,7 @@ namespace ZenteVex.Sheets
             // Clearing only runs when the used range reaches past the reserved rows. The last cell
             // joins the column name for the used column count with the used row count, and
             // everything from A7 to it is cleared.
-            if(ExcelSheet.UsedRange.Rows.Count > 6)
+            if(ExcelSheet.UsedRange.Rows.Count > SheetTitleRowIndex)
             {
                 string lastCell = GetExcelColumnName(ExcelSheet.UsedRange.Columns.Count) + ExcelSheet.UsedRange.Rows.Count;
                 CleanRange("A7", lastCell);

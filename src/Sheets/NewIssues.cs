@@ -96,7 +96,7 @@ namespace ZenteVex.Sheets
 
             // The reserved area here spans seven rows, so clearing starts at A8 and only runs when
             // the used rows go beyond row 7.
-            if(ExcelSheet.UsedRange.Rows.Count > 7)
+            if(ExcelSheet.UsedRange.Rows.Count > SheetTitleRowIndex)
             {
                 string lastCell = GetExcelColumnName(ExcelSheet.UsedRange.Columns.Count) + ExcelSheet.UsedRange.Rows.Count;
                 CleanRange("A8", lastCell);

@@ -122,7 +122,7 @@ namespace ZenteVex.Sheets
 
             // Row 5 is the title row, so a used range taller than five rows means data rows are
             // left from an earlier run.
-            if (ExcelSheet.UsedRange.Rows.Count > 5)
+            if (ExcelSheet.UsedRange.Rows.Count > SheetTitleRowIndex)
             {
                 // The address joins the last used column and the used row count. For example, 43
                 // columns and 20 rows give the cell at column 43, row 20, and the clear runs from

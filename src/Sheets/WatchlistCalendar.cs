@@ -96,7 +96,7 @@ namespace ZenteVex.Sheets
 
             // Rows 1 to 7 hold the header and titles, so clearing happens only when the used range
             // reaches past row 7. The titles are then kept, and only the data area is wiped.
-            if (ExcelSheet.UsedRange.Rows.Count > 7)
+            if (ExcelSheet.UsedRange.Rows.Count > SheetTitleRowIndex)
             {
                 // The used range's column count and row count give the bottom-right corner. For
                 // example, 40 columns and 120 rows give "AN120", so the range A8:AN120 is cleared.
