@@ -21,10 +21,10 @@ namespace ZenteVex.REST.Data
 			TypeId = GetValueAsIntOrNull(ref data, "type_id");
 			TypeName = GetValueAsString(ref data, "type_name");
 			Value = GetValueAsDoubleOrNull(ref data, "value");
-			// The date and the time are both read through the inherited GetValueAsDateString, so
-			// the formatting that reader applies is applied to the time column too.
+			// The date and the time are both timestamps; the date is read through the inherited
+			// GetValueAsDateString, and the time is formatted as the time of day.
 			Date = GetValueAsDateString(ref data, "date");
-			Time = GetValueAsDateString(ref data, "time");
+			Time = Libs.Utils.TryConvertUnixTimeStampToDateTimeAndFormat(GetValueAsString(ref data, "time"), out string time, "HH:mm") ? time : string.Empty;
 		}
 
 		public static string[] GetFieldsForRequest()

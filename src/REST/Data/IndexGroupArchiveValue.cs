@@ -18,10 +18,10 @@ namespace ZenteVex.REST.Data
 		{
 			TypeId = GetValueAsIntOrNull(ref data, "type_id");
 			Value = GetValueAsDoubleOrNull(ref data, "value");
-			// As in IndexArchiveValue, the time column is read through the same date-string reader
-			// as the date.
+			// As in IndexArchiveValue, the time column is a timestamp too and is formatted as the time
+			// of day.
 			Date = GetValueAsDateString(ref data, "date");
-			Time = GetValueAsDateString(ref data, "time");
+			Time = Libs.Utils.TryConvertUnixTimeStampToDateTimeAndFormat(GetValueAsString(ref data, "time"), out string time, "HH:mm") ? time : string.Empty;
 		}
 
 		public static string[] GetFieldsForRequest()
