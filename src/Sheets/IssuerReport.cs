@@ -75,7 +75,12 @@ namespace ZenteVex.Sheets
             {
                 ProcessTask(issuerName, reportName, dateStart, dateEnd, listOfNomenclatureItems, listOfMsfoRealSectorItems,
                     listOfMsfoFinSectorItems, listOfRsbuBalanceItems, listOfRsbuProfitAndLossItems, listOfCashFlowItems);
-            });
+            })
+                .ContinueWith(t =>
+                {
+                    Logger.Instance.Debug(t.Exception?.ToString());
+                    PrepareSheetAfterLoading();
+                }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         protected override List<float> ListColumnsWidth

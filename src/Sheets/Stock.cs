@@ -62,7 +62,12 @@ namespace ZenteVex.Sheets
             Task.Run(() =>
             {
                 ProcessTask(stockData, listStockTradingsData, listStockDividendsData);
-            });
+            })
+                .ContinueWith(t =>
+                {
+                    Logger.Instance.Debug(t.Exception?.ToString());
+                    PrepareSheetAfterLoading();
+                }, TaskContinuationOptions.OnlyOnFaulted);
             #pragma warning restore 4014
         }
         /// <summary>

@@ -81,6 +81,29 @@ namespace ZenteVex.Tests
         }
 
         [Fact]
+        public void AnIndicatorCodeGivenTwiceStillFinishesTheSheet()
+        {
+            ServiceStandIn.Restart("tests/data/indicator-code-twice.json");
+            try
+            {
+                AddIn.SignIn();
+                var window = new Forms.IssuerReport();
+                window.tbFrom.Text = "01.01.2022";
+                window.tbTo.Text = "31.12.2024";
+                Find(window, "Восток");
+                window.chRsbuBalance.Checked = true;
+
+                Assert.Empty(TestSupport.AnswerMessageBoxes(window.GetData));
+                AddIn.WaitForSheet();
+                Assert.Equal("Организация: Восток Нефть", AddIn.Sheet("GalnerelIssuerReport").Cells[3, 1].Value2);
+            }
+            finally
+            {
+                ServiceStandIn.Restart();
+            }
+        }
+
+        [Fact]
         public void SearchNeedsThreeCharactersAndTellsWhenNothingIsFound()
         {
             var window = new Forms.IssuerReport();
